@@ -1,0 +1,214 @@
+using DG.Tweening;
+using System.Collections;
+using System.Linq;
+using ThirdInnerSdk;
+using ThirdSdk;
+using UnityEngine;
+using UnityEngine.UI;
+/// <summary>
+/// Context that opens the level grid for the current world.
+/// </summary>
+public class LevelSelectContext : UI.BaseContext
+{
+    public LevelSelectContext()
+        : base(UI.UIType.LevelSelectView)
+    {
+    }
+}
+/// <summary>
+/// Level grid for the current world. A cell is built for each level on every enter and cleared on
+/// exit.
+/// </summary>
+public class LevelSelectView : UI.AnimateView
+{
+    private enum ItemState
+    {
+        Lock,
+        Current,
+        Unlock
+    }
+
+    public GridLayoutGroup group;
+
+    public GameObject levelPrefab;
+
+    public Text title;
+
+    private IConfigWorld curWorldConfig;
+
+    private ColorBlock _origincb;
+
+    [SerializeField]
+    private ScrollRect scrollRect;
+
+    private bool isTempGameUnlock;
+
+    public override void OnEnter(UI.BaseContext context)
+    {
+        SetActive(true);
+        base.OnEnter(context);
+        initUI();
+        Singleton<HUIEventManager>.Instance.
+            AddUIEventListener(enUIEventID.Data_UnLockSection, OnUnLockSection);
+    }
+
+
+    public override void OnExit(UI.BaseContext context)
+    {
+        base.OnExit(context);
+        Singleton<HUIEventManager>.Instance.
+           RemoveUIEventListener(enUIEventID.Data_UnLockSection, OnUnLockSection);
+        PlayFlyOutAudioDelay(0.1f);
+        OnExitAnimateEnd(context);
+    }
+
+    protected override void OnExitAnimateEnd(UI.BaseContext context)
+    {
+        SetActive(false);
+        ClearCaches();
+    }
+
+    private void initUI()
+    {
+        this.curWorldConfig = Singleton<GameMgr>.Instance.GetCurWorld;
+        this.title.text = ConfigExtend.GetName(this.curWorldConfig);
+        IConfigLevel[] levelConfigs = this.curWorldConfig.Levels;
+       
+        // Progress is the index of the current level: lower indices are done, equal is current,
+        // higher are locked.
+        int num = Singleton<GameMgr>.Instance.GetProgress();
+        int length = levelConfigs.Length;
+        int _id = 0;
+        for (int i = 0; i < length; i++)
+        {
+            IConfigLevel config = levelConfigs[i];
+            GameObject gameObject = Instantiate(levelPrefab);
+            gameObject.name = config.uId.ToString();
+            gameObject.transform.SetParent(this.group.transform);
+            gameObject.transform.localScale = Vector3.one;
+            gameObject.transform.localPosition = Vector3.zero;
+            gameObject.transform.Find("img_bg/Text").GetComponent<Text>().text = (i + 1) + "";
+            Button component = gameObject.GetComponent<Button>();
+            Transform transform1 = gameObject.transform.Find("img_bg");
+            Transform transform2 = gameObject.transform.Find("img_unlock");
+            bool itemLock;
+
+            // itemLock true shows img_bg (playable) and hides img_unlock; the name reads the other
+            // way round.
+            if (i < num)
+            {
+                itemLock = true;
+            }
+            else if (i == num)
+            {
+                itemLock = true;
+                _id = i;
+                // The current level has no star yet.
+                gameObject.transform.Find("img_bg/img_star").gameObject.SetActive(false);
+            }
+            else
+            {
+                itemLock = false;
+            }
+
+            transform1.gameObject.SetActive(itemLock);
+            transform2.gameObject.SetActive(!itemLock);
+            // Captured per loop so each click handler keeps its own index.
+            int itemIndex = i;
+            component.onClick.AddListener(delegate ()
+            {
+                // When offline, the click is retried from the network error dialog.
+                if (!GameUtil.IsNetworkReachability())
+                {
+                    Singleton<UI.ContextManager>.Instance.Push(new NetworkErrorContext(delegate
+                    {
+                        onItemClick(itemIndex, num);
+                    }, null));
+                    return;
+                }
+                onItemClick(itemIndex, num);
+            });
+        }
+
+        // Scrolls so the row of the current level is in view. For example, with 4 columns, 20
+        // levels and current 8: 1 - 8/4/5 + 1/5 = 0.8.
+        scrollRect.verticalNormalizedPosition = 1f - (float)_id / (float)group.constraintCount / (length / group.constraintCount) + 1.0f / (length / group.constraintCount);
+
+        AudioManager.PlayOneShot(eAudioId.audio_Slide);
+    }
+
+    private void refreshUI()
+    {
+        IConfigWorld sectionConfig = Singleton<GameMgr>.Instance.GetCurWorld;
+        int progress = Singleton<GameMgr>.Instance.GetProgress();
+        for (int i = 0; i < ConfigExtend.LevelCount(sectionConfig); i++)
+        {
+            if (i < mCaches.Count)
+            {
+                {
+                    GameObject obj = mCaches[i];
+                    obj.transform.Find("lock").gameObject.SetActive(false);
+                    Button button4 = obj.GetComponent<Button>();
+                    if (i <= progress)
+                    {
+                        button4.colors = _origincb;
+                    }
+                }
+            }
+        }
+    }
+
+
+
+    private void onItemClick(int levelIndex, int progress)
+    {
+        // Clicks on levels beyond progress only show a tip.
+        if (levelIndex > progress)
+        {
+            TipsManager.Instance.Add("当前关卡未解锁!", 2f);
+            return;
+        }
+        Singleton<GameMgr>.Instance.currentLevelIndex = levelIndex;
+        PlayAnimation("OnExit", -1, 0f);
+        StartCoroutine(PlayItemAnimation(false, delegate
+        {
+            UIPopSelf();
+            Singleton<GameMgr>.Instance.PlayGame();
+        }));
+        
+    }
+
+    public void OnBackClicked()
+    {
+        PlayAnimation("OnBack", -1, 0f);
+        StartCoroutine(PlayItemAnimation(false, delegate
+        {
+            UIPopSelf();
+            Singleton<UI.ContextManager>.Instance.Push(new WorldSelectContext(-1,false));
+           
+        }));
+      
+    }
+
+
+
+    private IEnumerator PlayItemAnimation(bool isBack = false, System.Action callback = null)
+    {
+        string playName = isBack ? "OnBack" : "OnExit";
+        for (int i = 0; i < mCaches.Count; i++)
+        {
+            GameObject item = mCaches[i];
+            item.SetActive(true);
+            // Every cell plays "OnExit" whatever playName is; playName only sets the wait length.
+            item.GetComponent<Animator>().Play("OnExit");
+        }
+        yield return new WaitForSeconds(GetAnimationStateLenght(playName));
+        callback?.Invoke();
+    }
+
+    private void OnUnLockSection(HUIEvent hUIEvent)
+    {
+        isTempGameUnlock=false;
+        refreshUI();
+    }
+}
