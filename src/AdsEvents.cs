@@ -6,7 +6,6 @@
  * ZenrivexSettings.THIS.adsEvents, so that instance must be set first.
  */
 using System;
-using UI.Sudoku;
 using UI.Tools;
 using UnityEngine;
 

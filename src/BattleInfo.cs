@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GameUtil;
 using ThirdInnerSdk;
 using UnityEngine;
 
@@ -91,14 +90,6 @@ public class BattleUserInfo
     public int credit;
     public int result;
     public bool hasBattle = false;
-}
-
-public class PostBattleStart : BasePostInfo
-{
-    public long sig;
-    public int type;
-    public int credit;
-    public string name;
 }
 
 public class BattleResult

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using GameUtil;
 using ThirdInnerSdk;
 using UI;
 using UnityEngine;

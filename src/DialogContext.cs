@@ -1,5 +1,4 @@
 using UI;
-using UI.Extension;
 
 /// <summary>
 /// Data for a dialog with an OK and a center button; the view reads it on enter.
@@ -41,7 +40,7 @@ public class DialogContext : BaseContext
         Singleton<ContextManager>.Instance.Push(pushTo);
     }
 
-    public static void PushExitAffirm(string title, string content, System.Action ok, System.Action center)
+    public static void PushExitAffirm(string title, string content, System.Action ok, System.Action center = null)
     {
         isOpenExit = true;
         var context = new DialogContext(title, content, 

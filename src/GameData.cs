@@ -240,7 +240,7 @@ public class GameData : Singleton<GameData>
         }
     }
 
-    public static bool CheckVit(bool isTop)
+    public static bool CheckVit(bool isTop = true)
     {
         if (Vit < 1)
         {

@@ -1,12 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum GameType
-{
-    UNKNOW = 0,
-    QUICKSPOT = 1,
-    MAX = 10,
-}
 public class GameMgr : Singleton<GameMgr>
 {
     public GameType gameType = GameType.QUICKSPOT;

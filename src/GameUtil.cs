@@ -1,6 +1,4 @@
 using DG.Tweening;
-using Framework;
-using Game;
 using LitJson;
 using System;
 using System.Collections;

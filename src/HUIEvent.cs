@@ -1,15 +1,9 @@
 /// <summary>
-/// Declares UI event IDs, event kinds and parameter kinds, a parameter struct with one field per
-/// kind, and HUIEvent, which pairs an event ID with those parameters and an in-use flag.
+/// Declares UI event kinds and parameter kinds, and HUIEvent, which pairs an event ID with its
+/// parameters (enUIEventID and stUIEventParams in Data.cs) and an in-use flag.
 /// </summary>
 public enum enUIEvent
 {
-}
-
-public enum enUIEventID
-{
-    None = 0,
-    Max
 }
 
 public enum enUIEventType
@@ -31,20 +25,6 @@ public enum enUIEventParamType
     Transform,
     GameObject,
 }
-
-//事件参数，用户自己定义
-public struct stUIEventParams
-{
-    public CParamsVoid _Void;
-    public CParamsInt _int;
-    public CParamsFloat _Float;
-    public CParamsBool _Bool;
-    public CParamsString _string;
-    public CParamsObject _object;
-    public CParamsTransform _Transform;
-    public CParamsGameObject _GameObject;
-
-};
 
 public class HUIEvent
 {

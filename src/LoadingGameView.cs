@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using UI;
-using UI.Extension;
 using Random=UnityEngine.Random;
 
 public class LoadingGameView : BaseView

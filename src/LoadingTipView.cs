@@ -1,7 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
 using UI;
-using UI.Extension;
 
 public class LoadingTipView : BaseView
 {

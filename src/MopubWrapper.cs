@@ -19,7 +19,7 @@ public class MopubWrapper : MonoBehaviourSingleton<MopubWrapper>
     public void Init()
     {
         Debug.Log("Mopub Init 1");
-        wrapper = new AndroidWrapper();
+        wrapper = Application.platform == RuntimePlatform.Android ? (IMopubWrapper)new AndroidWrapper() : new DefaultWrapper();
         wrapper.Init("YOUR_APP_KEY|YOUR_APP_ID");
         Debug.Log("Mopub Init 2");
     }

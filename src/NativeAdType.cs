@@ -27,4 +27,6 @@ public enum NativeAdType
     NativeAd18 = 18,
     NativeAd19 = 19,
     NativeAd20 = 20,
+    Banner = 21,//横幅
+    LevelComplete = 22,//关卡完成
 }

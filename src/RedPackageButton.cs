@@ -4,7 +4,6 @@
  * is visible. The button registers with the manager on Awake and unregisters on destroy.
  */
 using ThirdInnerSdk;
-using UI.AnimateView;
 using UnityEngine;
 using UnityEngine.UI;
 using UI;

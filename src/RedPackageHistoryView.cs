@@ -3,7 +3,6 @@
  * record array onto the context stack, and RedPackageHistoryView rebuilds its rows from that array
  * each time it is entered. The close button and the background button both pop the screen.
  */
-using Log;
 using Newtonsoft.Json;
 using ThirdInnerSdk;
 using UI;

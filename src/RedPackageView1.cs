@@ -7,7 +7,6 @@
  * by one click, because GameData.HasFreeRedPack is cleared right after the query is sent.
  */
 using System.Collections.Generic;
-using Log;
 using Newtonsoft.Json;
 using ThirdInnerSdk;
 using UI;

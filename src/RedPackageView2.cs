@@ -3,7 +3,6 @@
  * and the withdrawal threshold and disables the close button. The OK button records the save,
  * calls PerformReward, refreshes the shown total and replaces this screen with the balance screen.
  */
-using Log;
 using Newtonsoft.Json;
 using ThirdInnerSdk;
 using UI;

@@ -6,7 +6,6 @@
  * account form otherwise. Below the threshold a dialog states the amount needed. Leaving this
  * screen clears the current reward and resumes the gameplay that the earlier screens paused.
  */
-using Log;
 using Newtonsoft.Json;
 using ThirdInnerSdk;
 using UI;

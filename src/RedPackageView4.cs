@@ -3,7 +3,6 @@
  * shows the balance and fills both hints with the redrawCash threshold. The continue button and
  * the close button both only pop the screen.
  */
-using Log;
 using Newtonsoft.Json;
 using ThirdInnerSdk;
 using UI;

@@ -4,7 +4,6 @@
  * has a saved value is locked. On submit the code checks that account and name are filled in. It
  * asks for confirmation when no account or no name is saved yet, then sends the request.
  */
-using Log;
 using Newtonsoft.Json;
 using ThirdInnerSdk;
 using UI;

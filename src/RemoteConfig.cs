@@ -8,7 +8,6 @@
 using ThirdSdk;
 using UnityEngine;
 using LitJson;
-using mopub;
 
 [System.Serializable]
 public class RemoteConfig {

@@ -166,7 +166,7 @@ public class SceneMgr : MonoSingleton<SceneMgr>
     /// <param name="time"></param>
     /// <param name="showHomeView"></param>
     /// <param name="callback"></param>
-    public static void DelayLoadToHome(float time,bool showHomeView=true,Action callback=null)
+    public static void DelayLoadToHome(float time = 0,bool showHomeView=true,Action callback=null)
     {
         AdTool.inst.RequestDefault("ToHome");
         Instance.StartCoroutine(_DelayLoadToHome(time, showHomeView, callback));

@@ -31,4 +31,6 @@ public enum ZenrivexGameState
 	UserCloseRedPacketAfterRewarded,
 	UserCloseRedPacketBeforeRewarded,
 	UserReturnToMap,
+	Init,
+	Initialized,
 }

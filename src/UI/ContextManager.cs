@@ -9,7 +9,7 @@ namespace UI
     /// Holds the open screens as a list where the last entry is the top; Pop can remove an entry
     /// from any position.
     /// </summary>
-    public class ContextManager
+    public class ContextManager : Singleton<ContextManager>
     {
         /// <summary>
         /// The last context removed by Pop, kept for callers after it has left the stack.

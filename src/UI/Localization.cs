@@ -5,6 +5,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UI;
+using FenveTor;
 
 namespace UI
 {

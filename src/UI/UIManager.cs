@@ -10,7 +10,7 @@ namespace UI
     /// <summary>
     /// 管理所有ui的打开、关闭
     /// </summary>
-    public class UIManager
+    public class UIManager : Singleton<UIManager>
     {
         /// <summary>
         /// All screens are children of this root; child index sets draw order.

@@ -183,13 +183,13 @@ namespace ixlenia
         
         /// <summary>
         /// Invokes the callback only when rects are already present; with null or empty rects it
-        /// returns without calling onComplete at all, so callers must not wait on it in that case.
+        /// returns without calling onLoaded at all, so callers must not wait on it in that case.
         /// </summary>
-        public void LoadRects(UnityEngine.Object userObj, Action<ConfigRect[]> onComplete)
+        public void LoadRects(UnityEngine.Object userObj = null, Action<ConfigRect[]> onLoaded = null)
         {
             if (_rects != null && _rects.Length > 0)
             {
-                onComplete?.Invoke(_rects);
+                onLoaded?.Invoke(_rects);
                 return;
             }
         }
