@@ -334,7 +334,7 @@ public class AdManager : SimpleSingleton<AdManager>
     private Action _onClose;
     private Action _onShow;
 
-    public void Show(string key, string source, Action onClose, Action onShow)
+    public void Show(string key, string source, Action onClose, Action onShow = null)
     {
       _onClose = onClose;
       _onShow = onShow;

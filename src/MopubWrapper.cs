@@ -95,7 +95,7 @@ public class MopubWrapper : MonoBehaviourSingleton<MopubWrapper>
     /// The card and banner formats receive the screen rectangle. The full format ignores position
     /// and size.
     /// </summary>
-    public void ShowNative(string key, Vector2 rootPos, Vector2 rootSize)
+    public void ShowNative(string key, Vector2 rootPos = default, Vector2 rootSize = default)
     {
         Rect rect = new Rect(rootPos, rootSize);
         if ("YOUR_NATIVE_CARD_UNIT_ID" == key)
