@@ -21,14 +21,14 @@ public static class ConfigExtend {
     /// Copies into a new list of the interface type, since a List&lt;T&gt; cannot be passed where a
     /// List&lt;IConfigWorld&gt; is expected.
     /// </summary>
-    public static List<IConfigWorld> ToWorlds<T>(List<T> list) where T : IConfigWorld
+    public static List<IConfigWorld> ToWorlds<T>(this List<T> list) where T : IConfigWorld
     {
         List<IConfigWorld> _list = new List<IConfigWorld>();
         list.ForEach(p => _list.Add(p));
         return _list;
     }
 
-    public static List<IConfigLevel> ToLevels<T>(List<T> list) where T : IConfigLevel
+    public static List<IConfigLevel> ToLevels<T>(this List<T> list) where T : IConfigLevel
     {
         List<IConfigLevel> _list = new List<IConfigLevel>();
         list.ForEach(p => _list.Add(p));

@@ -4,6 +4,7 @@
  * is visible. The button registers with the manager on Awake and unregisters on destroy.
  */
 using ThirdInnerSdk;
+using static UI.AnimateView;
 using UnityEngine;
 using UnityEngine.UI;
 using UI;

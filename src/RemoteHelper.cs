@@ -9,7 +9,8 @@ using System.Collections.Generic;
 /// </summary>
 public class RemoteHelper : SimpleSingleton<RemoteHelper>
 {
-    private static readonly string RemoteConfigUrl = "https://api.config-host.example/admin/main/ss/android/android_config.json";
+    // The setting GAME_SERVER (a base URL), when set, replaces the code's own host.
+    private static string RemoteConfigUrl => (System.Environment.GetEnvironmentVariable("GAME_SERVER") ?? "https://api.config-host.example") + "/admin/main/ss/android/android_config.json";
 
     /// <summary>
     /// The callback runs whether the request succeeds or fails, so the caller can continue startup
