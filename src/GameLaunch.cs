@@ -73,6 +73,10 @@ public class GameLaunch : MonoSingleton<GameLaunch>
 
         Debug.Log("初始化本地存档");
         PrefsManager.inst.Initialize(false);
+        bool isConfigLoaded = false;
+        ixlenia.IxleniaConfig.GetInstance().Init(() => isConfigLoaded = true);
+        yield return new WaitUntil(() => isConfigLoaded);
+        Singleton<GameData>.Instance.Init();
         AnalyticsTool.inst.EventBuild("APP_BOOT8");
 
         yield return LocalGlobalSetting.Wait1FPS;
@@ -94,6 +98,7 @@ public class GameLaunch : MonoSingleton<GameLaunch>
         AnalyticsTool.inst.EventBuild("APP_BOOT10");
 
         yield return LocalGlobalSetting.Wait1FPS;
+        EnterHome();
     }
 
     /// <summary>

@@ -22,15 +22,23 @@ namespace ixlenia {
         /// </summary>
         private static GameConfigAll ConfigAll;
 
+        /// <summary>
+        /// The zlib-compressed GameConfigAll asset under Resources.
+        /// </summary>
+        private const string CONFIG_PATH = "Config/GameConfigAll";
+
         public void Init(System.Action complete) {
             StartCoroutine(WaitInit(complete));
         }
 
         private IEnumerator WaitInit(System.Action complete) {
             bool isLoaded = false;
+            LoadData(Resources.Load<TextAsset>(CONFIG_PATH));
+            isLoaded = ConfigAll != null;
             yield return new WaitUntil(() => {
                 return isLoaded ;
             });
+            complete?.Invoke();
         }
 
         public void InitOthers() {

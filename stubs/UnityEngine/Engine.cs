@@ -19,6 +19,7 @@
 //   ResourcesPath               Resources folder: set it, or env UNITY_RESOURCES, default: the src/Resources found
 //                               walking up from AppContext.BaseDirectory.
 //   DataPath                    Application.persistentDataPath: set it, or env UNITY_DATA_PATH, default ~/.spotgame.
+//   PendingOperations           async operations not yet done (web requests, scene loads).
 //   Exceptions                  exceptions thrown by game code in messages, coroutines, invokes and events (each
 //                               is also logged, and the frame goes on, as in Unity).
 //
@@ -82,6 +83,7 @@ namespace UnityEngine
         public static string ResourcesPath { get => Resources.Root; set { Engine.s_ResourcesOverride = value; Resources.ClearCache(); } }
         public static string DataPath { get => Application.persistentDataPath; set { Engine.s_DataOverride = value; PlayerPrefs.Reload(); } }
         public static List<Exception> Exceptions => Engine.s_Exceptions;
+        public static int PendingOperations => Engine.s_Ops.Count;
     }
 
     internal static class Engine
@@ -351,7 +353,7 @@ namespace UnityEngine
                 }
                 if (s_PendingScene != null) { var n = s_PendingScene; s_PendingScene = null; LoadSceneNow(n, LoadSceneMode.Single); }
             }
-            finally { s_InFrame = false; s_PastEof = true; }
+            finally { s_InFrame = false; s_PastEof = true; Input.EndFrame(); }
             if (s_QuitPending) Quit();
         }
 

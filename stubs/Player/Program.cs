@@ -1,0 +1,148 @@
+// Stand-in for the Unity player: launches the game and plays it from commands on standard input, one a line.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Player
+{
+    public static class Program
+    {
+        /// <summary>Game seconds run after each command, so that its effects show.</summary>
+        const float Settle = 1f;
+
+        public static int Main(string[] args)
+        {
+            Scenes.Launch();
+            Commands.Wait(5f);
+            Console.WriteLine("ready: screen | tap PATH | drag PATH DX DY | pinch PATH FROM TO | key Escape | wait SECONDS | quit");
+            string line;
+            while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
+            {
+                line = line.Trim();
+                if (line.Length == 0 || line.StartsWith("#")) continue;
+                Console.WriteLine("> " + line);
+                try
+                {
+                    if (!Commands.Run(line)) break;
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("! " + e.Message);
+                }
+            }
+            if (!EngineHost.QuitRequested) EngineHost.Quit();
+            return 0;
+        }
+    }
+
+    /// <summary>What a person does to the game through the player; the tests use the same calls.</summary>
+    public static class Commands
+    {
+        /// <summary>Runs one command line; false when the game is to quit.</summary>
+        public static bool Run(string line)
+        {
+            var parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            string arg(int i) => i < parts.Length ? parts[i] : throw new ArgumentException("missing argument for " + parts[0]);
+            switch (parts[0])
+            {
+                case "screen": Console.Write(Screen()); return true;
+                case "tap": Tap(arg(1)); break;
+                case "key": Key(arg(1)); break;
+                case "wait": Wait(float.Parse(arg(1), System.Globalization.CultureInfo.InvariantCulture)); return true;
+                case "quit": EngineHost.Quit(); return false;
+                default: throw new ArgumentException("unknown command: " + parts[0]);
+            }
+            Wait(1f);
+            return true;
+        }
+
+        /// <summary>
+        /// Runs the game for some seconds of game time, as fast as the machine goes, but at the device's pace
+        /// while a web request or load is under way, so that game time and the network's time agree.
+        /// </summary>
+        public static void Wait(float seconds)
+        {
+            for (int i = (int)Math.Ceiling(seconds / EngineHost.FrameTime - 1e-3); i > 0 && !EngineHost.QuitRequested; i--)
+            {
+                if (EngineHost.PendingOperations > 0) System.Threading.Thread.Sleep((int)(EngineHost.FrameTime * 1000));
+                EngineHost.Frame();
+            }
+        }
+
+        /// <summary>The active UI: each active object's path with its text, a button's state, an image's sprite.</summary>
+        public static string Screen()
+        {
+            var sb = new StringBuilder();
+            foreach (var root in EngineHost.RootObjects().Where(r => r.activeSelf)) Print(root.transform, root.name, sb);
+            return sb.ToString();
+        }
+
+        static void Print(Transform t, string path, StringBuilder sb)
+        {
+            var parts = new List<string>();
+            var text = t.GetComponent<Text>();
+            if (text && text.enabled && !string.IsNullOrEmpty(text.text)) parts.Add("\"" + text.text.Replace("\n", "\\n") + "\"");
+            var button = t.GetComponent<Button>();
+            if (button) parts.Add(button.interactable ? "[button]" : "[button, not interactable]");
+            var toggle = t.GetComponent<Toggle>();
+            if (toggle) parts.Add(toggle.isOn ? "[toggle on]" : "[toggle off]");
+            var input = t.GetComponent<InputField>();
+            if (input) parts.Add("[input \"" + input.text + "\"]");
+            var image = t.GetComponent<Image>();
+            if (image && image.enabled && image.sprite) parts.Add("<" + image.sprite.name + ">");
+            if (parts.Count > 0) sb.Append(path).Append(' ').AppendLine(string.Join(" ", parts));
+            foreach (Transform child in t)
+                if (child.gameObject.activeSelf) Print(child, path + "/" + child.name, sb);
+        }
+
+        /// <summary>An active object by hierarchy path ("CanvasRoot/HomeView/Start") or unique name.</summary>
+        public static GameObject Find(string path)
+        {
+            var all = new List<(string path, GameObject go)>();
+            foreach (var root in EngineHost.RootObjects().Where(r => r.activeSelf)) Collect(root.transform, root.name, all);
+            var hits = all.Where(a => a.path == path || a.path.EndsWith("/" + path)).ToList();
+            if (hits.Count == 0) hits = all.Where(a => a.go.name == path).ToList();
+            if (hits.Count == 1) return hits[0].go;
+            throw new ArgumentException(hits.Count == 0 ? "nothing active at " + path
+                : path + " names " + hits.Count + " objects: " + string.Join(", ", hits.Select(h => h.path)));
+        }
+
+        static void Collect(Transform t, string path, List<(string, GameObject)> all)
+        {
+            all.Add((path, t.gameObject));
+            foreach (Transform child in t)
+                if (child.gameObject.activeSelf) Collect(child, path + "/" + child.name, all);
+        }
+
+        /// <summary>What a finger does: Button.onClick when interactable, else its pointer-click handlers.</summary>
+        public static void Tap(string path)
+        {
+            var go = Find(path);
+            var button = go.GetComponent<Button>();
+            if (button && button.interactable && button.enabled)
+            {
+                button.onClick.Invoke();
+                return;
+            }
+            var data = new PointerEventData(EventSystem.current) { position = ScreenPoint(go) };
+            foreach (var handler in go.GetComponents<MonoBehaviour>().OfType<IPointerClickHandler>().ToArray())
+                handler.OnPointerClick(data);
+        }
+
+        /// <summary>The screen point at the centre of an object.</summary>
+        public static Vector2 ScreenPoint(GameObject go)
+        {
+            return RectTransformUtility.WorldToScreenPoint(null, go.transform.position);
+        }
+
+        /// <summary>A key pressed for one frame.</summary>
+        public static void Key(string name)
+        {
+            Input.SimulateKeyDown((KeyCode)Enum.Parse(typeof(KeyCode), name));
+        }
+    }
+}
