@@ -1,0 +1,66 @@
+// Test helper: plays the game through stubs/Player in its own process (fresh game state each run), with its own
+// save folder and, when asked, stubs/Server started in-process on a free loopback port.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text.RegularExpressions;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    public sealed class GamePlay : IDisposable
+    {
+        public readonly string DataDir = Path.Combine(Path.GetTempPath(), "spotgame-test-" + Guid.NewGuid().ToString("N"));
+        public GameServer.Server Server { get; private set; }
+
+        /// <summary>Starts stubs/Server for the games this object plays.</summary>
+        public GamePlay WithServer()
+        {
+            Server = new GameServer.Server();
+            Server.Start(0);
+            return this;
+        }
+
+        /// <summary>Launches the game, runs the commands (one a line, as a person types them) and returns all it printed.</summary>
+        public string Play(params string[] commands)
+        {
+            var player = Path.Combine(AppContext.BaseDirectory, "Player.dll");
+            var info = new ProcessStartInfo("dotnet", "\"" + player + "\"")
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                UseShellExecute = false,
+            };
+            info.Environment["UNITY_DATA_PATH"] = DataDir;
+            info.Environment["GAME_SERVER"] = Server != null ? Server.BaseUrl : "http://127.0.0.1:9";
+            using var process = Process.Start(info);
+            var stderr = process.StandardError.ReadToEndAsync();
+            var stdout = process.StandardOutput.ReadToEndAsync();
+            foreach (var command in commands) process.StandardInput.WriteLine(command);
+            process.StandardInput.Close();
+            Assert.True(process.WaitForExit(120000), "the game did not end");
+            return stdout.Result + stderr.Result;
+        }
+
+        /// <summary>The output of the last "screen" command in a play.</summary>
+        public static string LastScreen(string output)
+        {
+            int at = output.LastIndexOf("> screen", StringComparison.Ordinal);
+            Assert.True(at >= 0, "no screen in: " + output);
+            var rest = output.Substring(at + "> screen".Length);
+            int end = rest.IndexOf("\n> ", StringComparison.Ordinal);
+            return end < 0 ? rest : rest.Substring(0, end);
+        }
+
+        public static int Count(string output, string pattern) => Regex.Matches(output, pattern).Count;
+
+        public void Dispose()
+        {
+            Server?.Stop();
+            try { Directory.Delete(DataDir, true); } catch (IOException) { }
+        }
+    }
+}
