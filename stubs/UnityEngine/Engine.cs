@@ -37,6 +37,7 @@
 //                                                  transform or its component of the field's type (added if
 //                                                  missing); for an array or List field, paths separated by ","
 //   prefab: .HomeView.itemPrefab = View/Items/Item a reference to another prefab asset (root or its component)
+//   on: Start.Button.onClick = .HomeView.OnClickButton_start   a listener wired as in the inspector (kept by copies)
 // A target is PATH.Component.member (PATH may be empty: ".Comp.member"). After the lines, every serialized
 // reference field (public or [SerializeField], not [NonSerialized], not readonly) of a GameObject or non-abstract
 // Component type left empty is filled with the child named after the field (made if missing) or its component of
@@ -633,7 +634,12 @@ namespace UnityEngine
                 return dct;
             }
             if (t.Assembly == typeof(object).Assembly) return v;
-            if (v is ICloneable c) return map[v] = c.Clone();
+            if (v is ICloneable c)
+            {
+                var r = map[v] = c.Clone();
+                if (r is UnityEventBase ue) ue.m_PersistentCalls = (List<PersistentCall>)CopyValue(ue.m_PersistentCalls, map);
+                return r;
+            }
             if (t.IsDefined(typeof(SerializableAttribute), false))
             {
                 var r = s_MemberwiseClone.Invoke(v, null);
@@ -982,8 +988,31 @@ namespace UnityEngine
                         set(obj, kind == "set" ? Convert(value, mtype) : Refs(root, value, mtype, kind == "prefab"));
                         return;
                     }
+                case "on":
+                    {
+                        // on: PATH.Component.event = PATH.Component.Method  (a listener wired as in the inspector)
+                        int eq = rest.IndexOf('=');
+                        if (eq < 0) throw new FormatException("expected 'event = method'");
+                        var (evGo, evComp, evName) = Target(root, rest.Substring(0, eq).Trim());
+                        var (mGo, mComp, mName) = Target(root, rest.Substring(eq + 1).Trim());
+                        var ev = (evComp.GetType().GetField(evName, Engine.All)?.GetValue(evComp) ?? evComp.GetType().GetProperty(evName, Engine.All)?.GetValue(evComp)) as UnityEventBase
+                            ?? throw new FormatException("no event '" + evName + "'");
+                        ev.AddPersistentCall(mComp, mName);
+                        return;
+                    }
                 default: throw new FormatException("unknown line kind '" + kind + "'");
             }
+        }
+
+        static (GameObject, Component, string) Target(GameObject root, string target)
+        {
+            int d2 = target.LastIndexOf('.'), d1 = d2 > 0 ? target.LastIndexOf('.', d2 - 1) : -1;
+            if (d1 < 0) throw new FormatException("target must be PATH.Component.member");
+            string path = target.Substring(0, d1), comp = target.Substring(d1 + 1, d2 - d1 - 1);
+            var go = Child(root, path, false) ?? throw new FormatException("no object '" + path + "'");
+            var c = go.m_Components.FirstOrDefault(x => x.GetType().Name == comp || x.GetType().FullName == comp)
+                ?? throw new FormatException("no component '" + comp + "' on '" + path + "'");
+            return (go, c, target.Substring(d2 + 1));
         }
 
         static void AddComponents(GameObject go, string list, List<Component> placed)

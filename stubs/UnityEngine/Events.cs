@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: UnityEngine.Events (UnityAction delegates and UnityEvent with runtime listeners).
 using System;
+using System.Linq;
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
@@ -10,10 +11,28 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
     public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
+    // A listener wired in a prefab (the inspector's list): a method of an object, by name; kept by copies.
+    [Serializable]
+    public class PersistentCall
+    {
+        public Object target;
+        public string methodName;
+        internal void Invoke(object[] args)
+        {
+            if (!target) return;
+            var m = target.GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic)
+                .Where(x => x.Name == methodName).OrderByDescending(x => x.GetParameters().Length == args.Length).First();
+            m.Invoke(target, m.GetParameters().Length == args.Length ? args : new object[0]);
+        }
+    }
+
     // Listeners added at run time are not serialized in Unity, so a copy made by Instantiate starts with none.
     [Serializable]
     public abstract class UnityEventBase : ICloneable
     {
+        internal List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+        internal void AddPersistentCall(Object target, string methodName) => m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
+        protected void InvokePersistent(params object[] args) { foreach (var c in m_PersistentCalls.ToArray()) c.Invoke(args); }
         List<Delegate> listeners = new List<Delegate>();
         protected void Add(Delegate d) { if (d != null) listeners.Add(d); }
         protected void Remove(Delegate d) { if (d != null) listeners.Remove(d); }
@@ -34,7 +53,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction call) => Add(call);
         public void RemoveListener(UnityAction call) => Remove(call);
-        public void Invoke() { foreach (UnityAction d in Snapshot()) d(); }
+        public void Invoke() { InvokePersistent(); foreach (UnityAction d in Snapshot()) d(); }
     }
 
     [Serializable]
@@ -42,7 +61,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0> call) => Add(call);
         public void RemoveListener(UnityAction<T0> call) => Remove(call);
-        public void Invoke(T0 a0) { foreach (UnityAction<T0> d in Snapshot()) d(a0); }
+        public void Invoke(T0 a0) { InvokePersistent(a0); foreach (UnityAction<T0> d in Snapshot()) d(a0); }
     }
 
     [Serializable]
