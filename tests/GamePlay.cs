@@ -35,6 +35,7 @@ namespace Tests
                 UseShellExecute = false,
             };
             info.Environment["UNITY_DATA_PATH"] = DataDir;
+            info.Environment["UNITY_RESOURCES"] = Path.GetFullPath(Path.Combine(SourceDir(), "..", "src", "Resources"));
             info.Environment["GAME_SERVER"] = Server != null ? Server.BaseUrl : "http://127.0.0.1:9";
             using var process = Process.Start(info);
             var stderr = process.StandardError.ReadToEndAsync();
@@ -54,6 +55,8 @@ namespace Tests
             int end = rest.IndexOf("\n> ", StringComparison.Ordinal);
             return end < 0 ? rest : rest.Substring(0, end);
         }
+
+        static string SourceDir([System.Runtime.CompilerServices.CallerFilePath] string file = "") => Path.GetDirectoryName(file);
 
         public static int Count(string output, string pattern) => Regex.Matches(output, pattern).Count;
 
