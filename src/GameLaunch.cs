@@ -76,6 +76,7 @@ public class GameLaunch : MonoSingleton<GameLaunch>
         bool isConfigLoaded = false;
         ixlenia.IxleniaConfig.GetInstance().Init(() => isConfigLoaded = true);
         yield return new WaitUntil(() => isConfigLoaded);
+        LangProxy.Instance.Init(() => LangProxy.Instance.LoadText(Resources.Load<TextAsset>("Config/Lang")));
         Singleton<GameData>.Instance.Init();
         AnalyticsTool.inst.EventBuild("APP_BOOT8");
 
@@ -85,7 +86,7 @@ public class GameLaunch : MonoSingleton<GameLaunch>
         UIManager.Create();
         ContextManager.Create();
         HUIEventManager.Create();
-        AudioManager.GetSingleton();
+        AudioManager.GetSingleton().PlayMusic();
         SceneMgr.GetSingleton();
 
         AnalyticsTool.inst.EventBuild("APP_BOOT9");
@@ -94,6 +95,7 @@ public class GameLaunch : MonoSingleton<GameLaunch>
         yield return LocalGlobalSetting.Wait1FPS;
         
         Debug.Log("初始化心跳包监测");
+        BattleManager.GetSingleton().Init();
         BattleManager.GetSingleton().StartHeart();
         AnalyticsTool.inst.EventBuild("APP_BOOT10");
 

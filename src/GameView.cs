@@ -213,6 +213,12 @@ public class GameView : AnimateView
 
     private bool HandleGameComplete(bool isTimeout, HUIEvent hUIEvent)
     {
+        stUIEventParams p = hUIEvent.m_eventParams;
+        Singleton<UI.ContextManager>.Instance.Push(new LevelCompleteContext(p.gameType, p.int_param1, p.int_param2, p.bool_param1)
+        {
+            title = txtTitle.text,
+            isTimeout = isTimeout,
+        });
         return isTimeout;
     }
 

@@ -97,6 +97,11 @@ public class HomeView : UI.AnimateView
         }
     }
 
+    public void OnClickButton_world()
+    {
+        Singleton<UI.ContextManager>.Instance.Push(new WorldSelectContext());
+    }
+
     public void OnClickButton_daily()
     {
 

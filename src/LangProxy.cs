@@ -73,6 +73,7 @@ public class LangProxy : MonoSingleton<LangProxy>
         {
             this.currentLang = SystemLanguage.ChineseSimplified.ToString().ToUpper();
         }
+        onComplete();
     }
 
     override protected void onAwake()

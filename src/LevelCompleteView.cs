@@ -205,8 +205,9 @@ public class LevelCompleteView : UI.AnimateView
 
     private void goToNextLevel()
     {
-        UIPopSelf();
+        // Set before the pop: with no exit animation OnExitAnimateEnd runs inside UIPopSelf.
         isNextLevel = true;
+        UIPopSelf();
     }
     private void switchBtns(bool value)
     {

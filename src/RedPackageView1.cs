@@ -152,11 +152,16 @@ public class RedPackageView1 : AnimateView
     private void OnRewardSucceed()
     {
         bool canOpen = false;
-        // canOpen is always false here. The second screen is therefore pushed only when a query
-        // response has already set _waitingForComplete, and this screen closes either way.
+        // canOpen is always false here. The second screen is pushed once a query response has set
+        // _waitingForComplete; a video that pays out before the response waits for it, and
+        // OnQueryReward comes back here.
         if (_waitingForComplete || canOpen)
         {
             RedPackageContext2.Push();
+        }
+        else if (_videoRewarded)
+        {
+            return;
         }
 
         UIPopSelf();
@@ -187,6 +192,10 @@ public class RedPackageView1 : AnimateView
         RedPacketManager.Instance.SendRedOpenFinishEvent(response.credit / 100f, envsource, "success");
         Message.RemoveListener(OPERATION.QUERY_REWARD, OnQueryReward);
         _waitingForComplete = true;
+        if (_videoRewarded)
+        {
+            OnRewardSucceed();
+        }
     }
 
     public override void OnEnter(BaseContext context)
@@ -194,6 +203,9 @@ public class RedPackageView1 : AnimateView
         SetActive(true);
         // Marks a pending packet in the user data every time this screen appears.
         MonkeySDK.inst.UserData.hasUnopenReward = true;
+        // The screen is kept and shown again for the next packet, which starts unanswered.
+        _waitingForComplete = false;
+        _videoRewarded = false;
         openRedPackageBtn.interactable = true;
         closeBtn.interactable = true;
         // The title sprite, the localized title, the ad icon and the close controls all follow the

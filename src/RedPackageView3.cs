@@ -2,9 +2,10 @@
  * Shows the saved balance after a packet and sends the player to withdrawal, to the history list
  * or back to the game. The withdrawal threshold is read from UserData.redrawCash on each entry,
  * and the withdraw button is tinted noColor while the balance is below it. A withdraw click at or
- * above the threshold opens the review screen when the status is STATUS_RED_REACH_ING, and the
- * account form otherwise. Below the threshold a dialog states the amount needed. Leaving this
- * screen clears the current reward and resumes the gameplay that the earlier screens paused.
+ * above the threshold opens the review screen while a withdrawal is under review
+ * (STATUS_RED_REACH_ING or STATUS_RED_REACH_ING_AGAIN), and the account form otherwise. Below the
+ * threshold a dialog states the amount needed. Leaving this screen clears the current reward and
+ * resumes the gameplay that the earlier screens paused.
  */
 using Newtonsoft.Json;
 using ThirdInnerSdk;
@@ -98,7 +99,8 @@ public class RedPackageView3 : BaseView
         if (MonkeySDK.inst.UserData.totalCash >= MAX_MONEY)
         {
             UIPopSelf();
-            if (MonkeySDK.inst.UserData.status == BaseConfig.STATUS_RED_REACH_ING)
+            if (MonkeySDK.inst.UserData.status == BaseConfig.STATUS_RED_REACH_ING ||
+                MonkeySDK.inst.UserData.status == BaseConfig.STATUS_RED_REACH_ING_AGAIN)
             {
                 RedPackageContext4.Push();
             }

@@ -61,8 +61,8 @@ namespace ixlenia
         private int _tempUID = -1;
 
         /// <summary>
-        /// Has neither a JSON nor a proto attribute, so no serializer on this class fills it; it
-        /// stays null until something assigns it directly.
+        /// Has neither a JSON nor a proto attribute, so no serializer on this class fills it;
+        /// LoadRects fills it from the level's rect file.
         /// </summary>
         private ConfigRect[] _rects;
 
@@ -182,11 +182,20 @@ namespace ixlenia
         }
         
         /// <summary>
-        /// Invokes the callback only when rects are already present; with null or empty rects it
-        /// returns without calling onLoaded at all, so callers must not wait on it in that case.
+        /// Loads the rects from the JSON file at GetConfigPath on first use. Invokes the callback
+        /// only when rects are present; with a missing or empty file it returns without calling
+        /// onLoaded at all, so callers must not wait on it in that case.
         /// </summary>
         public void LoadRects(UnityEngine.Object userObj = null, Action<ConfigRect[]> onLoaded = null)
         {
+            if (_rects == null || _rects.Length == 0)
+            {
+                var asset = Resources.Load<TextAsset>(GetConfigPath);
+                if (asset != null)
+                {
+                    _rects = Newtonsoft.Json.JsonConvert.DeserializeObject<ConfigRect[]>(asset.text);
+                }
+            }
             if (_rects != null && _rects.Length > 0)
             {
                 onLoaded?.Invoke(_rects);

@@ -18,7 +18,7 @@ namespace Player
         {
             Scenes.Launch();
             Commands.Wait(5f);
-            Console.WriteLine("ready: screen | tap PATH | drag PATH DX DY | pinch PATH FROM TO | key Escape | wait SECONDS | quit");
+            Console.WriteLine("ready: screen | tap PATH | drag PATH DX DY | pinch PATH FROM TO | type PATH TEXT | key Escape | wait SECONDS | quit");
             string line;
             while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
             {
@@ -52,6 +52,7 @@ namespace Player
                 case "screen": Console.Write(Screen()); return true;
                 case "tap": Tap(arg(1)); break;
                 case "key": Key(arg(1)); break;
+                case "type": Type(arg(1), string.Join(" ", parts.Skip(2))); break;
                 case "wait": Wait(float.Parse(arg(1), System.Globalization.CultureInfo.InvariantCulture)); return true;
                 case "quit": EngineHost.Quit(); return false;
                 default: throw new ArgumentException("unknown command: " + parts[0]);
@@ -99,16 +100,22 @@ namespace Player
                 if (child.gameObject.activeSelf) Print(child, path + "/" + child.name, sb);
         }
 
-        /// <summary>An active object by hierarchy path ("CanvasRoot/HomeView/Start") or unique name.</summary>
+        /// <summary>
+        /// An active object by hierarchy path ("CanvasRoot/HomeView/Start") or unique name; "PATH#N" picks the N-th
+        /// (from 1, in screen order) of several that it names, such as the rows of a list.
+        /// </summary>
         public static GameObject Find(string path)
         {
+            int hash = path.LastIndexOf('#'), pick = 0;
+            if (hash > 0 && int.TryParse(path.Substring(hash + 1), out pick)) path = path.Substring(0, hash);
             var all = new List<(string path, GameObject go)>();
             foreach (var root in EngineHost.RootObjects().Where(r => r.activeSelf)) Collect(root.transform, root.name, all);
             var hits = all.Where(a => a.path == path || a.path.EndsWith("/" + path)).ToList();
             if (hits.Count == 0) hits = all.Where(a => a.go.name == path).ToList();
-            if (hits.Count == 1) return hits[0].go;
+            if (pick > 0 && pick <= hits.Count) return hits[pick - 1].go;
+            if (hits.Count == 1 && pick == 0) return hits[0].go;
             throw new ArgumentException(hits.Count == 0 ? "nothing active at " + path
-                : path + " names " + hits.Count + " objects: " + string.Join(", ", hits.Select(h => h.path)));
+                : path + " names " + hits.Count + " objects (pick one with #N): " + string.Join(", ", hits.Select(h => h.path)));
         }
 
         static void Collect(Transform t, string path, List<(string, GameObject)> all)
@@ -137,6 +144,14 @@ namespace Player
         public static Vector2 ScreenPoint(GameObject go)
         {
             return RectTransformUtility.WorldToScreenPoint(null, go.transform.position);
+        }
+
+        /// <summary>What the keyboard does to an input field: its text becomes the given one (only while it is interactable).</summary>
+        public static void Type(string path, string text)
+        {
+            var input = Find(path).GetComponent<InputField>() ?? throw new ArgumentException("no input field at " + path);
+            if (!input.interactable || !input.enabled) throw new ArgumentException("the input field " + path + " is locked");
+            input.text = text;
         }
 
         /// <summary>A key pressed for one frame.</summary>

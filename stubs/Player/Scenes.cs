@@ -14,6 +14,8 @@ namespace Player
             EngineHost.RegisterScene(First, () => new GameObject("FirstScene").AddComponent<FirstScene>());
             EngineHost.RegisterScene("Loading", BuildLoading);
             EngineHost.RegisterScene("Home", () => { });
+            // The game scene: the QuickspotGameController object with its pictures, row and effects, wired in its prefab.
+            EngineHost.RegisterScene("GameQUICKSPOT", () => Object.Instantiate(Resources.Load<GameObject>("Scenes/GameQUICKSPOT")).name = "GameQUICKSPOT");
         }
 
         /// <summary>Registers the scenes and loads the first one, as the player does on launch.</summary>
@@ -24,7 +26,8 @@ namespace Player
         }
 
         // GameLaunch, the launcher screen, and what the UI framework looks for: CanvasRoot, the UI camera
-        // (tagged MainCamera) and an EventSystem, kept across scenes as the UI framework caches them.
+        // (tagged MainCamera) and an EventSystem, kept across scenes as the UI framework caches them;
+        // ZenrivexSettings, whose Awake starts the ad-event counting (it keeps itself across scenes).
         static void BuildLoading()
         {
             var camera = new GameObject("UICamera");
@@ -40,6 +43,7 @@ namespace Player
             Object.DontDestroyOnLoad(eventSystem);
             Object.Instantiate(Resources.Load<GameObject>("View/LauncherView")).name = "LauncherView";
             new GameObject("GameLaunch").AddComponent<GameLaunch>();
+            new GameObject("ZenrivexSettings").AddComponent<ZenrivexSettings>();
         }
     }
 }

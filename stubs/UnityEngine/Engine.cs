@@ -31,8 +31,9 @@
 //   child: Content/Start: Button, ButtonAudio      a child (the ": components" part is optional)
 //   set: Content/Start.Button.interactable = false a field or property (any access): bool, number, string, enum,
 //                                                  "x, y[, z[, w]]" for Vector2/3/4, Color, Rect, or a Resources
-//                                                  path for art (Sprite...). Component "GameObject" names the
-//                                                  object itself: .GameObject.active / tag / layer / name.
+//                                                  path for art (Sprite...); an array: items separated by ";".
+//                                                  Component "GameObject" names the object itself:
+//                                                  .GameObject.active / tag / layer / name.
 //   ref: .HomeView.startButton = Content/Start     a reference to an object of this prefab: the GameObject, its
 //                                                  transform or its component of the field's type (added if
 //                                                  missing); for an array or List field, paths separated by ","
@@ -43,6 +44,7 @@
 // Component type left empty is filled with the child named after the field (made if missing) or its component of
 // that type; components of the project (not this engine) so made get their own fields filled the same way
 // (a field whose type is already being filled higher up, e.g. a type holding its own type, is left empty).
+// `set: .HomeView.mCloseBtn = null` leaves a field empty, as a field left None in the inspector.
 // Prefab assets are templates: never alive, no messages, in no scene; Instantiate makes live copies.
 using System;
 using System.Collections;
@@ -654,6 +656,7 @@ namespace UnityEngine
 
         // ---- filling empty serialized references ----
         internal static bool IsSerialized(FieldInfo f) => !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false));
+        internal static readonly HashSet<(Component, string)> s_LeftEmpty = new HashSet<(Component, string)>();
         internal static void Fill(Component c, int depth, HashSet<Type> stack)
         {
             for (var t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
@@ -663,6 +666,7 @@ namespace UnityEngine
                     bool isGo = ft == typeof(GameObject);
                     if (!IsSerialized(f) || !(isGo || (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && !ft.ContainsGenericParameters))) continue;
                     if (f.GetValue(c) is Object cur && cur) continue;
+                    if (s_LeftEmpty.Contains((c, f.Name))) continue; // set to null in the prefab: left empty, as in the inspector
                     if (stack.Contains(ft)) continue; // a cycle (a type holding its own type): left empty
                     var host = c.m_GameObject;
                     var go = host.m_Transform.Find(f.Name)?.m_GameObject;
@@ -986,6 +990,7 @@ namespace UnityEngine
                         if (obj is GameObject g && member == "active") { g.m_ActiveSelf = bool.Parse(value); return; }
                         var (mtype, set) = Member(obj.GetType(), member);
                         set(obj, kind == "set" ? Convert(value, mtype) : Refs(root, value, mtype, kind == "prefab"));
+                        if (kind == "set" && value == "null" && obj is Component nc) Engine.s_LeftEmpty.Add((nc, member));
                         return;
                     }
                 case "on":
@@ -1073,6 +1078,7 @@ namespace UnityEngine
             if (s == "null" && !t.IsValueType) return null;
             if (t.IsEnum) return Enum.Parse(t, s, true);
             if (t.IsPrimitive || t == typeof(decimal)) return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+            if (t.IsArray) { var items = s.Split(';'); var a = Array.CreateInstance(t.GetElementType(), items.Length); for (int i = 0; i < a.Length; i++) a.SetValue(Convert(items[i].Trim(), t.GetElementType()), i); return a; }
             if (t.IsValueType)
             {
                 var nums = s.Split(',').Select(x => (object)float.Parse(x.Trim(), CultureInfo.InvariantCulture)).ToArray();

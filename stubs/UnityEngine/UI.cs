@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: UnityEngine.UI controls as plain data (graphics, buttons, toggles, sliders, layout).
 using System;
+using System.Linq;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -106,20 +107,41 @@ namespace UnityEngine.UI
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
         public ToggleEvent onValueChanged = new ToggleEvent();
         bool m_IsOn = true;
-        // Setting a new value fires onValueChanged.
+        ToggleGroup m_Group;
+        public ToggleGroup group { get => m_Group; set => m_Group = value; }
+        // Setting a new value fires onValueChanged. In an active group, turning on turns the others off, and the last
+        // one on stays on unless the group allows switching off (as in Unity).
         public bool isOn { get => m_IsOn; set => Set(value, true); }
         public void SetIsOnWithoutNotify(bool value) => Set(value, false);
         void Set(bool value, bool notify)
         {
             if (m_IsOn == value) return;
             m_IsOn = value;
-            if (notify) onValueChanged.Invoke(value);
+            if (m_Group != null && m_Group.isActiveAndEnabled && IsActive() && (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff)))
+            {
+                m_IsOn = true;
+                m_Group.NotifyToggleOn(this, notify);
+            }
+            if (notify) onValueChanged.Invoke(m_IsOn);
         }
         public virtual void OnPointerClick(PointerEventData eventData)
         {
             if (eventData != null && eventData.button != PointerEventData.InputButton.Left) return;
             if (!IsActive() || !IsInteractable()) return;
             isOn = !isOn;
+        }
+    }
+
+    // Its toggles are the active ones that name it in Toggle.group (Unity registers a toggle while it is enabled).
+    public class ToggleGroup : UIBehaviour
+    {
+        public bool allowSwitchOff { get; set; }
+        Toggle[] Toggles() => FindObjectsOfType<Toggle>().Where(t => t.group == this && t.isActiveAndEnabled).ToArray();
+        public bool AnyTogglesOn() => Toggles().Any(t => t.isOn);
+        public void NotifyToggleOn(Toggle toggle, bool sendCallback = true)
+        {
+            foreach (var t in Toggles())
+                if (t != toggle) { if (sendCallback) t.isOn = false; else t.SetIsOnWithoutNotify(false); }
         }
     }
 

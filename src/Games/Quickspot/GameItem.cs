@@ -1,7 +1,7 @@
 /*
  * Places tappable spot buttons over a puzzle picture and lets the player zoom and pan that picture
- * within limits. Init records the picture size, puts any old buttons back into a reuse queue and
- * places one button per rect config, keyed by its index. Pointer and drag events are passed on to
+ * within limits. Init shows the picture at imgPath, records the picture size, puts any old buttons
+ * back into a reuse queue and places one button per rect config, keyed by its index. Pointer and drag events are passed on to
  * QuickspotGameController. SetScale sets the zoom and computes the pan limit that SetMove, both
  * Move overloads and Update clamp against. SetScale relies on the size Init records; before Init
  * that size is zero, so every pan limit is zero.
@@ -82,6 +82,7 @@ public class GameItem : MonoBehaviour, IPointerClickHandler, IBeginDragHandler, 
     {
         maskImg.gameObject.SetActive(false);
         guideZoom.SetActive(false);
+        image.sprite = Resources.Load<Sprite>(imgPath);
         // The size must be read here because SetScale computes the pan limits from it.
         size = image.rectTransform.rect.size;
         Clear();

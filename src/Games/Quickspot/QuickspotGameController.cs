@@ -257,6 +257,8 @@ namespace Games.Quickspot
         public void StartGame()
         {
             isOver = false;
+            var level = Singleton<GameMgr>.Instance.GetCurLevelTo<GameConfigLevel>();
+            InitLevel(level);
             MonoSingletionBase<RedPacketManager>.Instance.OnRedPacketResumeUi(redPackageBtn);
             // When the user is not logged in yet, the red-packet button is refreshed once login
             // finishes. OnStartUser removes its own listener.
@@ -264,8 +266,41 @@ namespace Games.Quickspot
             {
                 Message.AddListener(ThirdInnerSdk.OPERATION.START_USER_ACCOUNT, OnStartUser);
             }
-            MonoSingletionBase<RedPacketManager>.Instance.OnStageStart(1, 1, Singleton<GameMgr>.Instance.GetGameMode);
+            MonoSingletionBase<RedPacketManager>.Instance.OnStageStart(level.uId, level.successCnt, Singleton<GameMgr>.Instance.GetGameMode);
             MonoSingletionBase<RedPacketManager>.Instance.OnRedPacketCreateUi();
+            StartTime();
+        }
+
+        /// <summary>
+        /// 初始化关卡: both pictures with their spots, the found-spot row, the countdown, the
+        /// wrong-tap penalty and the guide settings of the level; the guide starts 0.5 s later.
+        /// </summary>
+        private void InitLevel(GameConfigLevel level)
+        {
+            var rects = level.GetRects;
+            item1.Init(rects, level.Get1ImgPath, level.groupName);
+            item2.Init(rects, level.Get2ImgPath, level.groupName);
+            clickPoint.Init(level.successCnt);
+            itemDic.Clear();
+            for (int i = 0; i < rects.Length; i++)
+            {
+                itemDic[i] = ItemStatus.None;
+            }
+            clickIndex = 0;
+            gameTime = level.gameTime;
+            errRmTime = level.errRmTime;
+            isForceGuide = level.isGuide && GameData.Instance.IsForceGuide(GameType.QUICKSPOT);
+            isHand = level.isHand;
+            guideCount = level.guideCount;
+            noClickGuideTime = level.noClickGuideTime;
+            noClickGuideCount = level.noClickGuideCount;
+            isCheckUnInputGuide = noClickGuideTime > 0;
+            isGuideing = false;
+            guideIndex = -1;
+            guideMaskGo.SetActive(false);
+            ResetScale(false);
+            SetHint(true);
+            WaitCheckGuideIndex(true);
         }
 
         private void OnStartUser(object obj)
