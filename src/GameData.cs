@@ -479,11 +479,12 @@ public class GameData : Singleton<GameData>
                 needSave = true;
                 break;
             case 1:
-                // On later loads, the extra generated levels are rebuilt from the last stored
-                // level. An empty worlds or levels list makes Last() throw.
+                // On later loads, the extra generated levels stored in the last world are
+                // rebuilt; no level is current yet (index -1), so none is added. An empty worlds
+                // or levels list makes Last() throw.
                 var lastWorld = prefsGameInfo.worlds.Last();
                 var lastLevel = lastWorld.levels.Last();
-                Singleton<QuickspotManager>.Instance.DisposeTempConfig(GetGameInfo(gameType), lastLevel.worldId, lastLevel.index);
+                Singleton<QuickspotManager>.Instance.DisposeTempConfig(GetGameInfo(gameType), lastLevel.worldId, -1);
                 break;
         }
 

@@ -191,7 +191,8 @@ public class GameMgr : Singleton<GameMgr>
         {
             GameData.Instance.UnlockGame(gameType);
         }
-        currentWorldId = GetGameConfig(gameType).GetFirstWorldId();
+        // Play resumes in the world last played; before any play, in the first world.
+        currentWorldId = gameInfo.lastPlayWorldId == -1 ? GetGameConfig(gameType).GetFirstWorldId() : gameInfo.lastPlayWorldId;
         // A stored -1 means the world was finished or never started, so play resumes from level 0.
         currentLevelIndex = gameInfo.lastPlayLevelIndex == -1 ? 0 : gameInfo.lastPlayLevelIndex;
     }
@@ -409,8 +410,9 @@ public class GameMgr : Singleton<GameMgr>
         switch (GetGameMode)
         {
             case GameInfo.MODE.Normal:
-                // first is true only on a first clear; daily mode never changes progress.
-                first = SetProgress(currentWorldId, currentLevelIndex);//第一次完成 
+                // first is true only on a first clear (a timeout clears nothing); daily mode never
+                // changes progress.
+                first = !isTimeout && SetProgress(currentWorldId, currentLevelIndex);//第一次完成 
                 if (IsLastLevelInWorld)
                 {
                     // Clearing the last level of a world resets the resume index to -1, which

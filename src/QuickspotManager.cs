@@ -46,6 +46,8 @@ public class QuickspotManager : Singleton<QuickspotManager>,IGameMgr,IGameConfig
     {
         var gameLevel = new GameConfigLevel();
         gameLevel.Fill(uid, model, isTemp);
+        // A generated level joins the world of the level it follows, the last one in Levels.
+        gameLevel.worldId = Levels[Levels.Count - 1].worldId;
         return gameLevel;
     }
 
@@ -95,11 +97,14 @@ public class QuickspotManager : Singleton<QuickspotManager>,IGameMgr,IGameConfig
     public void DisposeTempConfig(prefs.PrefsGameInfo prefsGameInfo,int currentWorldId, int currentLevelIndex)
     {
         var world = prefsGameInfo.GetWorld(currentWorldId);
+        // Levels holds the worlds' levels one world after another, so the world's stored levels
+        // and the current index count from where the world starts in it.
+        var start = Levels.FindIndex(p => p.worldId == currentWorldId);
         // Stored levels beyond the configured ones were generated in an earlier session, so they
         // are recreated with consecutive uIds.
-        if(world.levels.Count>Levels.Count)
+        if(start + world.levels.Count>Levels.Count)
         {
-            for(var i=Levels.Count;i< world.levels.Count;i++)
+            for(var i=Levels.Count;i< start + world.levels.Count;i++)
             {
                 var last = Levels[Levels.Count - 1];
                 var item = RandomGet();
@@ -108,9 +113,10 @@ public class QuickspotManager : Singleton<QuickspotManager>,IGameMgr,IGameConfig
             }
             this.GetWorld(currentWorldId).Dispose();
         }
-            // Example: with 10 levels and current index 8, count is 0, so one more level is
-            // appended. Each new level is also saved into the world record.
-            var count = currentLevelIndex - (Levels.Count - 2);
+            // Example: with two worlds of 5 levels and current index 3 in the second (8 in
+            // Levels), count is 0, so one more level is appended. Each new level is also saved
+            // into the world record.
+            var count = start + currentLevelIndex - (Levels.Count - 2);
             Debug.LogWarningFormat(">>>>>>>>>>{0}-{1}      {2}",currentWorldId,currentLevelIndex, count);
             if (count >= 0)
             {

@@ -139,6 +139,8 @@ namespace DG.Tweening
         {
             bool forward = p >= position;
             position = p;
+            // At the end every item ends too, whatever float error summing the item starts left.
+            if (p >= duration) p = float.PositiveInfinity;
             if (forward) { for (int i = 0; i < items.Count && active; i++) Touch(items[i].start, items[i].tween, p); }
             else { for (int i = items.Count - 1; i >= 0 && active; i--) Touch(items[i].start, items[i].tween, p); }
         }

@@ -52,6 +52,8 @@ namespace Player
                 case "screen": Console.Write(Screen()); return true;
                 case "tap": Tap(arg(1)); break;
                 case "key": Key(arg(1)); break;
+                case "drag": Drag(arg(1), Number(arg(2)), Number(arg(3))); break;
+                case "pinch": Pinch(arg(1), Number(arg(2)), Number(arg(3))); break;
                 case "type": Type(arg(1), string.Join(" ", parts.Skip(2))); break;
                 case "wait": Wait(float.Parse(arg(1), System.Globalization.CultureInfo.InvariantCulture)); return true;
                 case "quit": EngineHost.Quit(); return false;
@@ -152,6 +154,54 @@ namespace Player
             var input = Find(path).GetComponent<InputField>() ?? throw new ArgumentException("no input field at " + path);
             if (!input.interactable || !input.enabled) throw new ArgumentException("the input field " + path + " is locked");
             input.text = text;
+        }
+
+        static float Number(string s) => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
+
+        /// <summary>One finger pressed at the centre of an object and moved by (dx, dy) pixels: its drag handlers.</summary>
+        public static void Drag(string path, float dx, float dy)
+        {
+            var start = ScreenPoint(Find(path));
+            Gesture(path, t => new[] { start + new Vector2(dx, dy) * t });
+        }
+
+        /// <summary>Two fingers either side of an object's centre, moved from FROM to TO pixels apart: its drag handlers.</summary>
+        public static void Pinch(string path, float from, float to)
+        {
+            var centre = ScreenPoint(Find(path));
+            Gesture(path, t =>
+            {
+                var half = new Vector2((from + (to - from) * t) / 2, 0);
+                return new[] { centre - half, centre + half };
+            });
+        }
+
+        // The fingers (Input touches) at t = 0 (begin drag), moved in a few frames to t = 1, then lifted (end drag).
+        static void Gesture(string path, Func<float, Vector2[]> fingers)
+        {
+            const int steps = 5;
+            var handlers = Find(path).GetComponents<MonoBehaviour>();
+            var data = new PointerEventData(EventSystem.current);
+            void Place(float t)
+            {
+                var at = fingers(t);
+                Input.SetTouches(at);
+                data.delta = at[0] - data.position;
+                data.position = at[0];
+            }
+            Place(0);
+            data.pressPosition = data.position;
+            data.delta = Vector2.zero;
+            foreach (var h in handlers.OfType<IBeginDragHandler>()) h.OnBeginDrag(data);
+            for (int i = 1; i <= steps; i++)
+            {
+                EngineHost.Frame();
+                Place((float)i / steps);
+                foreach (var h in handlers.OfType<IDragHandler>()) h.OnDrag(data);
+            }
+            EngineHost.Frame();
+            foreach (var h in handlers.OfType<IEndDragHandler>()) h.OnEndDrag(data);
+            Input.SetTouches();
         }
 
         /// <summary>A key pressed for one frame.</summary>
