@@ -1,5 +1,5 @@
 // Issue 9: battle mode through the Home entry: the rival list, grabs and revenges, the history, the heartbeat's notice.
-using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace Tests
@@ -7,16 +7,14 @@ namespace Tests
     public class BattleTests
     {
         /// <summary>
-        /// A game past its first run (which goes straight into level 1) with the guide marked done in the save, so
-        /// that it starts at Home. The server's rivals come in a fixed order: the 1st wins 2.37, the 3rd is a loss.
+        /// A game whose first run (straight into level 1) won that level, so that it starts at Home. The server's
+        /// rivals come in a fixed order: the 1st wins 2.37, the 3rd is a loss.
         /// </summary>
         static GamePlay AtHome(int triesADay = 5)
         {
-            var game = new GamePlay().WithServer();
-            game.Server.DayCount = triesADay;
-            game.Play();
-            var save = Path.Combine(game.DataDir, "prefs.json");
-            File.WriteAllText(save, File.ReadAllText(save).Replace("\\\"IsGuide\\\":false", "\\\"IsGuide\\\":true"));
+            var game = new GamePlay();
+            game.Play(GamePlay.FindSpots().ToArray());
+            game.WithServer().Server.DayCount = triesADay;
             return game;
         }
 

@@ -1,6 +1,8 @@
 // Test helper: plays the game through stubs/Player in its own process (fresh game state each run), with its own
 // save folder and, when asked, stubs/Server started in-process on a free loopback port.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Diagnostics;
 using System.IO;
 using System.Text.RegularExpressions;
@@ -45,6 +47,14 @@ namespace Tests
             Assert.True(process.WaitForExit(120000), "the game did not end");
             return stdout.Result + stderr.Result;
         }
+
+        /// <summary>Finds the first `count` spots of the level on screen, alternating the pictures, and waits for the result screen.</summary>
+        public static IEnumerable<string> FindSpots(int count = 5) =>
+            Enumerable.Range(1, count).Select(n => "tap " + (n % 2 == 1 ? "item1" : "item2") + "/image/SpotButton(Clone)#" + n).Append("wait 4");
+
+        /// <summary>What each "screen" command of a play printed.</summary>
+        public static List<string> Screens(string output) =>
+            output.Split("> screen").Skip(1).Select(s => s.Split("\n> ")[0]).ToList();
 
         /// <summary>The output of the last "screen" command in a play.</summary>
         public static string LastScreen(string output)

@@ -14,14 +14,7 @@ namespace Tests
 
         static string Spot(string picture, int n) => picture + "/image/SpotButton(Clone)#" + n;
 
-        /// <summary>Finds the first `count` spots, alternating the pictures, and waits for the result screen.</summary>
-        static IEnumerable<string> FindSpots(int count) =>
-            Enumerable.Range(1, count).Select(n => "tap " + Spot(n % 2 == 1 ? "item1" : "item2", n)).Append("wait 4");
-
         static string[] Commands(params IEnumerable<string>[] parts) => parts.SelectMany(p => p).ToArray();
-
-        static List<string> Screens(string output) =>
-            output.Split("> screen").Skip(1).Select(s => s.Split("\n> ")[0]).ToList();
 
         /// <summary>The countdown shown on a screen, in seconds.</summary>
         static int Clock(string screen)
@@ -44,7 +37,7 @@ namespace Tests
         public void LevelCompletedByTappingItsSpotsOpensTheResultScreenAndSavesProgress()
         {
             using var game = new GamePlay();
-            var screen = GamePlay.LastScreen(game.Play(Commands(FindSpots(5), new[] { "screen" })));
+            var screen = GamePlay.LastScreen(game.Play(Commands(GamePlay.FindSpots(5), new[] { "screen" })));
             Assert.Contains(Result + "succeedGo/Text \"过关!\"", screen);
             Assert.Contains(Result + "txtLevelName \"第1关\"", screen);
             // A spot found in either picture is marked in both, and in the row.
@@ -55,7 +48,7 @@ namespace Tests
             // Kept: the next launch stays on Home (guide done), the win gave back the energy the level took,
             // and Start plays level 2.
             var output = game.Play("screen", "tap btn_start", "screen");
-            var screens = Screens(output);
+            var screens = GamePlay.Screens(output);
             Assert.Contains(Home + "playerInfoUI/vitTxt \"5\"", screens[0]);
             Assert.Contains(Game + "txtTitle \"第2关\"", screens[1]);
             Assert.Contains("GameQUICKSPOT/item1/image <Park-2-1>", screens[1]);
@@ -66,8 +59,8 @@ namespace Tests
         public void WrongTapCostsTenSecondsButNothingDuringTheGuide()
         {
             using var game = new GamePlay();
-            var screens = Screens(game.Play(Commands(
-                new[] { "screen", "tap item1", "screen" }, FindSpots(5), new[] { "tap btnNext", "wait 2", "screen", "tap item1", "screen" })));
+            var screens = GamePlay.Screens(game.Play(Commands(
+                new[] { "screen", "tap item1", "screen" }, GamePlay.FindSpots(5), new[] { "tap btnNext", "wait 2", "screen", "tap item1", "screen" })));
             // Each command lets a second of play pass.
             Assert.Equal(1, Clock(screens[0]) - Clock(screens[1]));
             Assert.Equal(11, Clock(screens[2]) - Clock(screens[3]));
@@ -79,7 +72,7 @@ namespace Tests
             using var game = new GamePlay();
             var output = game.Play("wait 125", "screen", "tap btnAdContinueGame", "screen");
             Assert.Equal(1, GamePlay.Count(output, "play audio alarm"));
-            var screens = Screens(output);
+            var screens = GamePlay.Screens(output);
             Assert.Contains(Result + "failedGo/Text \"时间到!\"", screens[0]);
             Assert.DoesNotContain("succeedGo", screens[0]);
             Assert.Contains(Result + "failedGo/btnAdContinueGame [button]", screens[0]);
@@ -92,12 +85,12 @@ namespace Tests
         public void HintGuidesToAnUnfoundSpotFreeFirstThenByVideo()
         {
             using var game = new GamePlay();
-            var output = game.Play(Commands(FindSpots(5), new[]
+            var output = game.Play(Commands(GamePlay.FindSpots(5), new[]
             {
                 "tap btnNext", "wait 2", "tap " + Spot("item1", 1), "tap btnHint", "screen",
                 "tap " + Spot("item2", 2), "screen", "tap btnHint", "screen",
             }));
-            var screens = Screens(output);
+            var screens = GamePlay.Screens(output);
             var spots = SpotsOf(screens[0], "item1");
             Assert.Contains("click <spot_found>", spots[0]);
             Assert.DoesNotContain("guide", spots[0]);
@@ -114,9 +107,9 @@ namespace Tests
         public void NextPlaysTheFollowingLevelIntoTheNextWorldAndOnPastTheLastConfiguredOne()
         {
             using var game = new GamePlay();
-            var levels = Enumerable.Range(1, 10).Select(_ => Commands(FindSpots(5), new[] { "tap btnNext", "wait 2", "screen" }));
-            var output = game.Play(Commands(levels.SelectMany(l => l), FindSpots(3), new[] { "screen" }));
-            var screens = Screens(output);
+            var levels = Enumerable.Range(1, 10).Select(_ => Commands(GamePlay.FindSpots(5), new[] { "tap btnNext", "wait 2", "screen" }));
+            var output = game.Play(Commands(levels.SelectMany(l => l), GamePlay.FindSpots(3), new[] { "screen" }));
+            var screens = GamePlay.Screens(output);
             var pictures = new[] { "Park-2", "Park-3", "Park-4", "Park-5", "Street-1", "Street-2", "Street-3", "Street-4", "Street-5" };
             for (int i = 0; i < pictures.Length; i++)
                 Assert.Contains("GameQUICKSPOT/item1/image <" + pictures[i] + "-1>", screens[i]);

@@ -1,5 +1,4 @@
 // Issue 7: world and level select from Home — the worlds' names, locks, and the level a choice plays.
-using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
@@ -11,21 +10,14 @@ namespace Tests
         const string Levels = "CanvasRoot/LevelSelectView/";
         const string Game = "CanvasRoot/GameView/";
 
-        /// <summary>Wins the level on screen by finding its five spots, alternating the pictures.</summary>
-        static IEnumerable<string> WinLevel() =>
-            Enumerable.Range(1, 5).Select(n => "tap " + (n % 2 == 1 ? "item1" : "item2") + "/image/SpotButton(Clone)#" + n).Append("wait 4");
-
-        static List<string> Screens(string output) =>
-            output.Split("> screen").Skip(1).Select(s => s.Split("\n> ")[0]).ToList();
-
         [Fact]
         public void AfterLevelOneALockedWorldOnlyTellsWhyAndTheFirstWorldPlaysItsNextLevel()
         {
             using var game = new GamePlay();
-            game.Play(WinLevel().ToArray());
+            game.Play(GamePlay.FindSpots().ToArray());
             // The guide is done, so the start stays on Home.
             var output = game.Play("tap btn_world", "screen", "tap group/2", "screen", "tap group/1", "wait 2", "screen");
-            var screens = Screens(output);
+            var screens = GamePlay.Screens(output);
             Assert.Contains(Worlds + "group/1/name \"公园\"", screens[0]);
             Assert.Contains(Worlds + "group/1/text_star \"1/5\"", screens[0]);
             Assert.DoesNotContain(Worlds + "group/1/lock", screens[0]);
@@ -46,10 +38,10 @@ namespace Tests
         public void AFinishedWorldOpensItsLevelsUnderItsNameAndTheChosenLevelPlays()
         {
             using var game = new GamePlay();
-            var world = Enumerable.Range(1, 5).SelectMany(i => i < 5 ? WinLevel().Concat(new[] { "tap btnNext", "wait 2" }) : WinLevel());
+            var world = Enumerable.Range(1, 5).SelectMany(i => i < 5 ? GamePlay.FindSpots().Concat(new[] { "tap btnNext", "wait 2" }) : GamePlay.FindSpots());
             game.Play(world.ToArray());
             var output = game.Play("tap btn_world", "screen", "tap group/1", "screen", "tap " + Levels + "group/3", "wait 2", "screen");
-            var screens = Screens(output);
+            var screens = GamePlay.Screens(output);
             Assert.Contains(Worlds + "group/1/text_star \"5/5\"", screens[0]);
             Assert.Contains(Levels + "title \"公园\"", screens[1]);
             for (int n = 1; n <= 5; n++)
