@@ -8,22 +8,19 @@
 //   LoadScene(name)             loads a registered scene now (SceneManager.LoadScene waits for the frame's end).
 //   Frame()                     one frame of 1/30 s: Start, Update, Invoke, coroutines, LateUpdate,
 //                               WaitForEndOfFrame, Destroy, async operations (scene loads), Application.Quit.
-//   RunFrames(n), RunFor(seconds), RunUntil(condition, maxSeconds) (true if the condition became true).
-//   Pause(bool)                 OnApplicationPause(bool) to every live behaviour.
 //   Quit()                      OnApplicationQuit to every live behaviour, then destroys all objects and saves
 //                               PlayerPrefs; QuitRequested becomes true (Application.Quit does this at frame end).
 //   Reset()                     destroys every object and clears engine state (scenes, time, caches, scene
-//                               events, exceptions) so a fresh game can start in the same process.
-//   Fill(component)             fills a component's empty serialized reference fields as prefab loading does.
+//                               events) so a fresh game can start in the same process.
 //   RootObjects()               the live root objects of all scenes (DontDestroyOnLoad ones included).
-//   ResourcesPath               Resources folder: set it, or env UNITY_RESOURCES, default: the src/Resources found
-//                               walking up from AppContext.BaseDirectory.
+//   Resources folder            env UNITY_RESOURCES, default: the src/Resources found walking up from
+//                               AppContext.BaseDirectory.
 //   DataPath                    Application.persistentDataPath: set it, or env UNITY_DATA_PATH, default ~/.spotgame.
 //   PendingOperations           async operations not yet done (web requests, scene loads).
-//   Exceptions                  exceptions thrown by game code in messages, coroutines, invokes and events (each
-//                               is also logged, and the frame goes on, as in Unity).
+// Exceptions thrown by game code in messages, coroutines, invokes and events are logged, and the frame goes on,
+// as in Unity.
 //
-// PREFAB FORMAT: Resources.Load<GameObject>("A/B") reads <ResourcesPath>/A/B.prefab, a text file of lines
+// PREFAB FORMAT: Resources.Load<GameObject>("A/B") reads <Resources folder>/A/B.prefab, a text file of lines
 // (blank lines and lines starting with # are ignored). Every object of a prefab has a RectTransform; the root is
 // named after the file. PATH is a child path below the root ("A/B/C"; "" or "." is the root); intermediate
 // objects are created. Component type names: short or full name, from any loaded assembly.
@@ -66,26 +63,11 @@ namespace UnityEngine
         public static void RegisterScene(string name, Action build) { if (!Engine.s_Scenes.ContainsKey(name)) Engine.s_SceneOrder.Add(name); Engine.s_Scenes[name] = build; }
         public static void LoadScene(string name) => Engine.LoadSceneNow(name, LoadSceneMode.Single);
         public static void Frame() => Engine.Frame();
-        public static void RunFrames(int n) { for (int i = 0; i < n && !Engine.s_Quit; i++) Engine.Frame(); }
-        public static void RunFor(float seconds) => RunFrames((int)Math.Ceiling(seconds / FrameTime - 1e-3));
-        public static bool RunUntil(Func<bool> condition, float maxSeconds)
-        {
-            for (int i = (int)Math.Ceiling(maxSeconds / FrameTime); ; i--)
-            {
-                if (condition()) return true;
-                if (i <= 0 || Engine.s_Quit) return false;
-                Engine.Frame();
-            }
-        }
-        public static void Pause(bool paused) => Engine.Broadcast("OnApplicationPause", paused);
         public static void Quit() => Engine.Quit();
         public static bool QuitRequested => Engine.s_Quit;
         public static void Reset() => Engine.Reset();
-        public static void Fill(Component component) { Engine.BeginBatch(); try { Engine.Fill(component, 0, new HashSet<Type> { component.GetType() }); } finally { Engine.EndBatch(); } }
         public static GameObject[] RootObjects() => Engine.s_Objects.Where(g => !g.m_Destroyed && g.m_Transform.m_Parent == null).ToArray();
-        public static string ResourcesPath { get => Resources.Root; set { Engine.s_ResourcesOverride = value; Resources.ClearCache(); } }
         public static string DataPath { get => Application.persistentDataPath; set { Engine.s_DataOverride = value; PlayerPrefs.Reload(); } }
-        public static List<Exception> Exceptions => Engine.s_Exceptions;
         public static int PendingOperations => Engine.s_Ops.Count;
     }
 
@@ -102,7 +84,6 @@ namespace UnityEngine
         internal static readonly List<string> s_SceneOrder = new List<string>();
         internal static readonly Dictionary<int, string> s_SceneNames = new Dictionary<int, string>();
         internal static readonly HashSet<int> s_Loaded = new HashSet<int>();
-        internal static readonly List<Exception> s_Exceptions = new List<Exception>();
         static readonly List<Component> s_PendingWake = new List<Component>();
         static readonly Dictionary<(Type, string, int), MethodInfo> s_Methods = new Dictionary<(Type, string, int), MethodInfo>();
         static readonly MethodInfo s_MemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -113,11 +94,11 @@ namespace UnityEngine
         internal static bool s_Quit, s_QuitPending, s_InFrame;
         static bool s_PastEof = true; // outside a frame, or at/after its end-of-frame step
         static string s_PendingScene;
-        internal static string s_ResourcesOverride, s_DataOverride;
+        internal static string s_DataOverride;
 
         static Engine() { s_SceneNames[FirstHandle] = ""; s_SceneNames[DdolHandle] = "DontDestroyOnLoad"; s_Loaded.Add(FirstHandle); s_Loaded.Add(DdolHandle); }
 
-        internal static void Report(Exception e) { s_Exceptions.Add(e); Debug.LogException(e); }
+        internal static void Report(Exception e) => Debug.LogException(e);
 
         // ---- objects ----
         internal static void CreateGameObject(GameObject go, bool rect)
@@ -502,7 +483,7 @@ namespace UnityEngine
             foreach (var go in s_Objects.ToArray()) if (!go.m_Destroyed && go.m_Transform.m_Parent == null) DestroyNow(go);
             s_Objects.Clear(); s_Behaviours.Clear(); s_Coroutines.Clear(); s_Invokes.Clear(); s_Destroys.Clear();
             s_Ops.Clear(); s_SceneOps.Clear(); s_PendingWake.Clear(); s_Scenes.Clear(); s_SceneOrder.Clear();
-            s_SceneNames.Clear(); s_Loaded.Clear(); s_Exceptions.Clear();
+            s_SceneNames.Clear(); s_Loaded.Clear();
             s_Batch = 0; s_AssetBuild = 0; s_BuildingScene = 0; s_ActiveScene = FirstHandle; s_NextHandle = FirstHandle;
             s_SceneNames[FirstHandle] = ""; s_SceneNames[DdolHandle] = "DontDestroyOnLoad"; s_Loaded.Add(FirstHandle); s_Loaded.Add(DdolHandle);
             s_Quit = s_QuitPending = false; s_PendingScene = null; s_PastEof = true;
@@ -831,7 +812,6 @@ namespace UnityEngine
         {
             get
             {
-                if (Engine.s_ResourcesOverride != null) return Engine.s_ResourcesOverride;
                 if (s_Root != null) return s_Root;
                 var env = Environment.GetEnvironmentVariable("UNITY_RESOURCES");
                 if (!string.IsNullOrEmpty(env)) return s_Root = env;
