@@ -12,6 +12,8 @@
 //                               PlayerPrefs; QuitRequested becomes true (Application.Quit does this at frame end).
 //   Reset()                     destroys every object and clears engine state (scenes, time, caches, scene
 //                               events) so a fresh game can start in the same process.
+//   Fill(component, leftEmpty)  fills a component's empty serialized reference fields as prefab loading does
+//                               (but those named, left empty as in the inspector).
 //   RootObjects()               the live root objects of all scenes (DontDestroyOnLoad ones included).
 //   Resources folder            env UNITY_RESOURCES, default: the src/Resources found walking up from
 //                               AppContext.BaseDirectory.
@@ -66,6 +68,11 @@ namespace UnityEngine
         public static void Quit() => Engine.Quit();
         public static bool QuitRequested => Engine.s_Quit;
         public static void Reset() => Engine.Reset();
+        public static void Fill(Component component, params string[] leftEmpty)
+        {
+            foreach (var name in leftEmpty) Engine.s_LeftEmpty.Add((component, name));
+            Engine.BeginBatch(); try { Engine.Fill(component, 0, new HashSet<Type> { component.GetType() }); } finally { Engine.EndBatch(); }
+        }
         public static GameObject[] RootObjects() => Engine.s_Objects.Where(g => !g.m_Destroyed && g.m_Transform.m_Parent == null).ToArray();
         public static string DataPath { get => Application.persistentDataPath; set { Engine.s_DataOverride = value; PlayerPrefs.Reload(); } }
         public static int PendingOperations => Engine.s_Ops.Count;
