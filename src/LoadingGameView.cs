@@ -9,6 +9,7 @@ public class LoadingGameView : BaseView
     private LoadingGameContext mContext;
 
     public Transform icon;
+    private Vector3? iconCenter;
     protected override  void OnInit()
     {
         base.OnInit();
@@ -32,7 +33,9 @@ public class LoadingGameView : BaseView
             // unit radius around the icon.
             var itemNum = 12;
             var raius = 50f;
-            var center = icon.transform.position;
+            // The centre is where the icon stood at the first enter, before it was moved onto the path.
+            iconCenter = iconCenter ?? icon.transform.position;
+            var center = iconCenter.Value;
             var angle = 360 / itemNum;
             var paths = new List<Vector3>();
             var initPos = Vector3.zero;
@@ -61,6 +64,8 @@ public class LoadingGameView : BaseView
     public override void OnExit(BaseContext context)
     {
         base.OnExit(context);
+        if (icon)
+            DOTween.Kill(icon);
         
         SetActive(false);
     }

@@ -37,9 +37,8 @@ public class LoopText : MonoBehaviour
         {
             curX = 0;
             textRectTf.SetAnchoredPosition3D_X(curX);
-            // targetX is subtracted from and never reset, so each looping Init moves the end point
-            // further left. With a 200 wide text the first call gives -360.
-            targetX -= textRectTf.sizeDelta.x*1.8f;
+            // With a 200 wide text the end point is -360.
+            targetX = -textRectTf.sizeDelta.x*1.8f;
             isLoopEffect = true;
         }
     }

@@ -47,7 +47,7 @@ public class TipView : AnimateView
             {
                 // Cleared first so Update does not start the exit again on the next frame.
                 isStart = false;
-                OnExit(this.context);
+                OnExit(tipContext);
             }
         } 
     }

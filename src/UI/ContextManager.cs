@@ -118,6 +118,7 @@ namespace UI
 
         public void Pop(UIType uIType, bool needResume = true)
         {
+            BaseView popView = null;
             if (_contextStack.Count != 0)
             {
                 // Removes the first context of this type, even if it is not on top; the old top
@@ -134,6 +135,7 @@ namespace UI
                     var go = view.GetComponent<BaseView>();
                     go.SetContext(popContext);
                     go.OnExit(popContext);
+                    popView = go;
                 }
             }
 
@@ -154,7 +156,8 @@ namespace UI
                 }
 
                 //需要在exit动画播放完成后切换card
-                if (go is AnimateView animView)
+                _timer?.Cancel();
+                if (popView is AnimateView animView)
                 {
                     _timer = Timer.Register(animView.GetExitAnimationLength(), () =>
                             {

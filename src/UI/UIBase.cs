@@ -114,14 +114,13 @@ namespace UI
         }
 
         /// <summary>
-        /// The copy is tracked for ClearCaches; the source object's position is the one set to
-        /// zero, not the copy's.
+        /// The copy is tracked for ClearCaches and placed at zero.
         /// </summary>
         protected GameObject Instantiate(GameObject go)
         {
             var n = Object.Instantiate<GameObject>(go);
             mCaches.Add(n);
-            go.transform.localPosition = Vector3.zero;
+            n.transform.localPosition = Vector3.zero;
             return n;
         }
 

@@ -95,7 +95,7 @@ namespace UI
                     }
                     else
                     {
-                        _Assets.Add(uiType, asset);
+                        _Assets.AddOrReplace(uiType, asset);
                     }
                 }
 
