@@ -47,12 +47,8 @@ public sealed class HPrefs
 
     public static void SetValue<T>(string key, T value)
     {
-        // Writes are silently dropped while there is no network, so settings changed offline are
-        // never saved.
-        if (!GameUtil.IsNetworkReachability()) { return; }
-        // value.GetType() throws on a null value, so the else branch below that logs the error can
-        // never be reached.
-        var type = value.GetType();
+        // A null value has no type and ends in the else branch below, which logs it.
+        var type = value?.GetType();
         if (type == typeof(string))
         {
             PlayerPrefs.SetString(key, value.ToString());
@@ -67,9 +63,8 @@ public sealed class HPrefs
         }
         else if (type == typeof(long))
         {
-            // A long is stored as a float, so precision is lost above 2^24 (16,777,216). For
-            // example, 16,777,217 reads back as 16,777,216.
-            PlayerPrefs.SetFloat(key, Convert.ToSingle(value));
+            // A long is stored as a string, as a float would lose precision above 2^24.
+            PlayerPrefs.SetString(key, value.ToString());
         }
         else if (type == typeof(bool))
         {
@@ -85,7 +80,7 @@ public sealed class HPrefs
         }
         else
         {
-            LogUtil.LogError("key:" + key + " type:" + value.GetType());
+            LogUtil.LogError("key:" + key + " type:" + typeof(T));
         }
     }
 
@@ -112,9 +107,8 @@ public sealed class HPrefs
         }
         else if (type == typeof(long))
         {
-            // Reads the float that SetValue wrote for a long; the rounding from the float
-            // conversion carries over into the result.
-            return (T)Convert.ChangeType(PlayerPrefs.GetFloat(key), type);
+            // Reads the string that SetValue wrote for a long.
+            return (T)Convert.ChangeType(PlayerPrefs.GetString(key, "0"), type);
         }
         else if (type != null)
         {

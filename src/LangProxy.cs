@@ -84,6 +84,10 @@ public class LangProxy : MonoSingleton<LangProxy>
     public void ChangeLanguage()
     {
         this.currentLang = Application.systemLanguage.ToString().ToUpper();
+        if (this.currentLang.Equals(SystemLanguage.Chinese.ToString().ToUpper()))
+        {
+            this.currentLang = SystemLanguage.ChineseSimplified.ToString().ToUpper();
+        }
     }
     public void LoadText(TextAsset asset)
     {
@@ -95,7 +99,7 @@ public class LangProxy : MonoSingleton<LangProxy>
         // 解压
         GameUtil.CopyStream(ms, s2, -1);
         // The decompressed bytes are decoded as UTF-8 and parsed as plist XML.
-        byte[] data = outStream.GetBuffer();
+        byte[] data = outStream.ToArray();
         string str = System.Text.Encoding.UTF8.GetString(data);
         this.texts = new PList(str);
         // When the exact language is absent, the first key that is a substring of it is taken; for

@@ -23,6 +23,6 @@ public class MultiHelper : MonoBehaviour
 			return string.Empty;
 		}
 
-		return string.Empty;
+		return key;
 	}
 }

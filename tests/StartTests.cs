@@ -75,5 +75,19 @@ namespace Tests
             Assert.Contains("play game QUICKSPOT 1 0", game.Play("screen"));
             Assert.Contains(Home + "playerInfoUI/vitTxt \"0\"", GamePlay.LastScreen(game.Play("screen")));
         }
+
+        [Fact]
+        public void ASavedTimeInMillisecondsReadsBackExactly()
+        {
+            InProcess.Reset();
+            HPrefs.SetValue(HPrefs.KEY_LAST_GOT_TIMEREWARD, 1700000000123L);
+            Assert.Equal(1700000000123L, HPrefs.GetValue<long>(HPrefs.KEY_LAST_GOT_TIMEREWARD));
+        }
+
+        [Fact]
+        public void AnUntranslatedKeyIsShownAsItself()
+        {
+            Assert.Equal("Level 2", MultiHelper.GetString("Level 2"));
+        }
     }
 }

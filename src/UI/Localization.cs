@@ -11,8 +11,8 @@ namespace UI
 {
     public class Localization
     {
-        public const string CHINESE = "Localization/Chinese.json";
-        public const string ENGLISH = "Localization/English.json";
+        public const string CHINESE = "Localization/Chinese";
+        public const string ENGLISH = "Localization/English";
 
         private string _language;
         public string Language

@@ -49,9 +49,8 @@ namespace UI {
                         }
                     }
                 } else if(spriteName.EndsWith("_en")) {
-                    // For other languages, "btn_play_en" loads LocalizedImages/btn_play. Every
-                    // "_en" in the name is removed by Replace, not just the suffix.
-                    Sprite sprite1 = Resources.Load<Sprite>(PATH + "/" + image.sprite.name.Replace("_en", ""));
+                    // For other languages, "btn_play_en" loads LocalizedImages/btn_play.
+                    Sprite sprite1 = Resources.Load<Sprite>(PATH + "/" + spriteName.Substring(0, spriteName.Length - "_en".Length));
                     Image.Type type = image.type;
                     if(null != sprite1) {
                         image.sprite = sprite1;
