@@ -11,19 +11,14 @@ using UnityEngine;
 public class FileUtils {
 
     /// <summary>
-    /// Serializes protoData to persistentDataPath/fileName, replacing any existing file. When
-    /// GameUtil.IsNetworkReachability() is false, it returns without writing anything.
+    /// Serializes protoData to persistentDataPath/fileName, replacing any existing file.
     /// </summary>
     public static void SaveProtoFile(string fileName, IExtensible protoData) {
 
-        if(!GameUtil.IsNetworkReachability()) {
-            return;
-        }
-
         //序列化二进制文件流到本地
-        FileStream fs = File.Create(string.Format("{0}/{1}", Application.persistentDataPath, fileName));
-        Serializer.NonGeneric.Serialize(fs, protoData);
-        fs.Close();
+        using (FileStream fs = File.Create(string.Format("{0}/{1}", Application.persistentDataPath, fileName))) {
+            Serializer.NonGeneric.Serialize(fs, protoData);
+        }
     }
 
     /// <summary>
@@ -85,9 +80,10 @@ public class FileUtils {
         DirectoryInfo source = new DirectoryInfo(srcDir);
         DirectoryInfo target = new DirectoryInfo(tgtDir);
 
-        // Rejects a target whose full path starts with the source path, ignoring case, because
+        // Rejects a target that is the source folder or inside it, ignoring case, because
         // copying a folder into itself would keep recursing into its own copies.
-        if (target.FullName.StartsWith(source.FullName, StringComparison.CurrentCultureIgnoreCase))
+        char sep = Path.DirectorySeparatorChar;
+        if ((target.FullName.TrimEnd(sep) + sep).StartsWith(source.FullName.TrimEnd(sep) + sep, StringComparison.CurrentCultureIgnoreCase))
             throw new Exception("父目录不能拷贝到子目录！");
 
         if (!source.Exists)

@@ -26,10 +26,6 @@ public class GameData : Singleton<GameData>
 
     public static void SetValue<T>(string key, T value)
     {
-        // Writes are dropped while the network is unreachable, so a value set offline is not
-        // persisted by this call.
-        if (!GameUtil.IsNetworkReachability())
-            return;
         PrefsManager.SetValue(GameUtil.Format("user_{0}", key), value);
     }
 
@@ -47,7 +43,7 @@ public class GameData : Singleton<GameData>
     {
         // Before Init has run, prefsInfo may still be null, so saving is skipped rather than
         // overwriting a stored save.
-        if (!hasInit) return;
+        if (prefsInfo == null) return;
         SetValue(KEY_GAME_DATA, prefsInfo);
         if (writeIO)
             PrefsManager.inst.ManualySave();
@@ -293,8 +289,8 @@ public class GameData : Singleton<GameData>
     {
         if (Vit >= 5)
             return GameUtil.Time.GetTimeStr(0);
-        // Shows the seconds elapsed since the last reset, not the time left until the next point.
-        return GameUtil.Time.GetTimeStr((int)(GameUtil.Time.GetTimeStampByUtcNow() - Prefs.lastRecoverVitTime));
+        // The time left until the next point, one per 60 seconds since the last reset.
+        return GameUtil.Time.GetTimeStr(60 - (int)((GameUtil.Time.GetTimeStampByUtcNow() - Prefs.lastRecoverVitTime) % 60));
     }
 
     /// <summary>

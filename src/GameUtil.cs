@@ -225,7 +225,7 @@ public static class GameUtil
     [Conditional("ENABLE_LOG")]
     public static void LogErrorFormat(string format, params object[] args)
     {
-        UnityEngine.Debug.LogErrorFormat(Format(format, args));
+        UnityEngine.Debug.LogError(Format(format, args));
     }
 
 
@@ -470,8 +470,8 @@ public static class GameUtil
         }
     }
 
-    public static AndroidJavaClass androidHelper = new AndroidJavaClass("com.cytarex.utils.helper.Helper");
-    public static AndroidJavaObject androidContext = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
+    public static AndroidJavaClass androidHelper = Application.platform == RuntimePlatform.Android ? new AndroidJavaClass("com.cytarex.utils.helper.Helper") : null;
+    public static AndroidJavaObject androidContext = Application.platform == RuntimePlatform.Android ? new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity") : null;
 
     /// <summary>
     /// 打印字节数组
@@ -574,7 +574,7 @@ public static class GameUtil
         {
             return string.Empty;
         }
-        s_CachedStringBuilder.Length = 0;
+        (s_CachedStringBuilder ??= new StringBuilder(1024)).Length = 0;
         s_CachedStringBuilder.AppendFormat(format, arg0);
         return s_CachedStringBuilder.ToString();
     }
@@ -593,7 +593,7 @@ public static class GameUtil
             return string.Empty;
         }
 
-        s_CachedStringBuilder.Length = 0;
+        (s_CachedStringBuilder ??= new StringBuilder(1024)).Length = 0;
         s_CachedStringBuilder.AppendFormat(format, arg0, arg1);
         return s_CachedStringBuilder.ToString();
     }
@@ -613,7 +613,7 @@ public static class GameUtil
             return string.Empty;
         }
 
-        s_CachedStringBuilder.Length = 0;
+        (s_CachedStringBuilder ??= new StringBuilder(1024)).Length = 0;
         s_CachedStringBuilder.AppendFormat(format, arg0, arg1, arg2);
         return s_CachedStringBuilder.ToString();
     }
@@ -636,7 +636,7 @@ public static class GameUtil
             return string.Empty;
         }
 
-        s_CachedStringBuilder.Length = 0;
+        (s_CachedStringBuilder ??= new StringBuilder(1024)).Length = 0;
         s_CachedStringBuilder.AppendFormat(format, args);
         return s_CachedStringBuilder.ToString();
     }
@@ -799,8 +799,9 @@ public static class GameUtil
             else
             {
                 // 解析时间戳
+                long timeStamp;
                 if (action != null)
-                    action(Int64.Parse(webReq.text.Substring(2)));
+                    action(Int64.TryParse(webReq.text.Substring(2), out timeStamp) ? timeStamp : GameUtil.Time.GetTimeStampByUtcNow());
             }
         }
     }
