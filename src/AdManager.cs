@@ -259,7 +259,7 @@ public class AdManager : SimpleSingleton<AdManager>
     // 广告显示失败
     public void OnShowFailed(string unitId, string message, Action onFailed = null)
     {
-      CollectAdData("AD_ShowFailed", unitId, "", GetLoadTime(unitId), GetShowSource(unitId));
+      CollectAdData("AD_ShowFailed", unitId, message, GetLoadTime(unitId), GetShowSource(unitId));
       Loom.QueueOnMainThread(() =>
       {
         if (onFailed != null)
@@ -463,6 +463,8 @@ public class AdManager : SimpleSingleton<AdManager>
     {
       Debug.LogFormat("Mopub Ad Video load fail , with message: {0} , unitId:{1}", errorMsg, unitId);
       Common.GetSingleton().OnLoadError(unitId, errorMsg, onFailed);
+      // The fail callback belongs to one Show; a later failed reload must not run it again.
+      onFailed = null;
       CallVideoStateChange(false);
     }
 
@@ -483,6 +485,7 @@ public class AdManager : SimpleSingleton<AdManager>
     {
       Debug.Log("Mopub HandleRewardBasedVideoClosed event received");
       Common.GetSingleton().OnClose(unitId, isRewarded, onRewarded, onClosed);
+      onFailed = null;
       CallVideoStateChange(false);
       Common.GetSingleton().OnVideoWatch(false);
     }
@@ -602,8 +605,8 @@ public class AdManager : SimpleSingleton<AdManager>
 
         if (_onShow != null)
         {
-          // Called directly, not queued to the main thread like other ad callbacks.
-          _onShow();
+          // Queued to the main thread like the other ad callbacks.
+          Loom.QueueOnMainThread(_onShow);
         }
         Debug.Log("Mopub HandleAdBanner on impress !");
       }

@@ -418,13 +418,19 @@ public sealed class AdTool
             {
                 Message.Send(MsgType.GAME_PLAY_STATE, MsgSubType.GAME_RESUME);
             }
+            OnAdsWatchChange(false);
             Log("RewardVideo Show Failed", source);
             if (onFailed != null)
             {
                 onFailed();
                 onFailed = null;
             }
+            if (onClosedOrFail != null)
+            {
+                onClosedOrFail();
+            }
             AnalyticsTool.inst.EventBuild("rp_error", "Code", 88005.ToString());
+            RequestReward("RewardAdFailed");
         });
 
         return true;
@@ -485,7 +491,7 @@ public sealed class AdTool
         {
             GameUtil.TryCatchAction(() =>
             {
-                MonoBehaviourSingleton<MopubWrapper>.GetSingleton().ShowNative("NATIVE_PLACEMENT_ID");
+                SimpleSingleton<AdManager.Native>.GetSingleton().Show(nativeAd, "NATIVE_PLACEMENT_ID", source, onClose);
             });
           ret = true;
         }

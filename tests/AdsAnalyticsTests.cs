@@ -1,4 +1,7 @@
 // Issue 3: ads and analytics off the device, through the game's own AdTool and AnalyticsTool.
+using System;
+using System.Threading;
+using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -16,6 +19,25 @@ namespace Tests
             Assert.True(AdTool.inst.ShowVideo("test", () => rewarded = true, () => closed = true));
             Assert.True(InProcess.RunUntil(() => closed));
             Assert.True(rewarded);
+        }
+
+        [Fact]
+        public void ABannerImpressionFromANativeThreadRunsTheShowCallbackOnTheMainThread()
+        {
+            InProcess.Reset();
+            AdTool.inst.Init();
+            var go = new GameObject("banner", typeof(RectTransform));
+            go.SetActive(false);
+            var ui = go.AddComponent<UGUINativeAdUI>();
+            ui.root = go.GetComponent<RectTransform>();
+            var banner = SimpleSingleton<AdManager.Banner>.GetSingleton();
+            int shownOn = 0;
+            banner.Show(ui, "test", () => shownOn = Environment.CurrentManagedThreadId);
+            var native = new Thread(() => banner.OnBannerImpression("YOUR_BANNER_AD_UNIT_ID"));
+            native.Start();
+            native.Join();
+            Assert.True(InProcess.RunUntil(() => shownOn != 0));
+            Assert.Equal(Environment.CurrentManagedThreadId, shownOn);
         }
 
         [Fact]
