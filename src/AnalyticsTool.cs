@@ -206,7 +206,7 @@ public class AnalyticsTool {
 
             }
         }
-        return false;
+        return CurrentTimeMillis() <= firstDayTimestampDayMax;
     }
 
     /// <summary>

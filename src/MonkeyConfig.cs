@@ -21,7 +21,7 @@ public class MonkeyConfig
     }
     
     
-    public double defaultRate = 0.33f;//默认的点击计费
+    public double defaultRate = 0.33;//默认的点击计费
 
     /// <summary>
     /// Step levels run 96, 98, 99, each paired with the value on the line below it.

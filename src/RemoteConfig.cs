@@ -81,7 +81,7 @@ public class RemoteConfig {
                 // Must run after _Instance is assigned, because WriteProperties reads the values
                 // through Instance.
                 WriteProperties();
-                Debug.Log("RemoteConfig::Init() json applied! defaultRate = " + _Instance.monkeyConfig.defaultRate);
+                Debug.Log("RemoteConfig::Init() json applied! defaultRate = " + _Instance.monkeyConfig?.defaultRate);
             } else {
                 Debug.Log("RemoteConfig::Init() json null!");
                 _Instance = new RemoteConfig();

@@ -45,6 +45,7 @@ public class RemoteHelper : SimpleSingleton<RemoteHelper>
         {
             Debug.Log("RequestRemoteConfig() return error = " + remoteConfigRequest.error);
         }
+        remoteConfigRequest.Dispose();
         if(callback!=null)
         {
             callback();

@@ -28,6 +28,14 @@ namespace Tests
         }
 
         [Fact]
+        public void ARemoteConfigWithoutMonkeyConfigIsStillApplied()
+        {
+            InProcess.Reset();
+            RemoteConfig.Init("{\"intAdTimeDt\": 30}");
+            Assert.Equal(30, RemoteConfig.Instance.intAdTimeDt);
+        }
+
+        [Fact]
         public void LoginThenARewardQueriedAndPerformedAddsItsCreditToTheBalance()
         {
             var server = new GameServer.Server();
