@@ -69,10 +69,9 @@ public class BattleHistoryView : BaseView {
                 GameObject obj = GameObject.Instantiate (prefab, list.content);
                 itemList.Add (obj.GetComponent<HistoryItem> ());
             }
-        } else if(addCount < 0){
-            for (int i = 0; i < itemList.Count; i ++) {
-                itemList [i].gameObject.SetActive (i < itemList.Count - -addCount);
-            }
+        }
+        for (int i = 0; i < itemList.Count; i ++) {
+            itemList [i].gameObject.SetActive (i < infos.list.Count);
         }
         for (int i = 0; i < infos.list.Count; i ++) {
             HistoryUserInfo info = infos.list [i];

@@ -211,10 +211,9 @@ public class BattleMainView : BaseView {
                 GameObject obj = GameObject.Instantiate (prefab, list.content);
                 itemList.Add (obj.GetComponent<RevengeItem> ());
             }
-        } else if(addCount < 0){
-            for (int i = 0; i < itemList.Count; i ++) {
-                itemList [i].gameObject.SetActive (i < itemList.Count - -addCount);
-            }
+        }
+        for (int i = 0; i < itemList.Count; i ++) {
+            itemList [i].gameObject.SetActive (i < info.list.Count);
         }
         for (int i = 0; i < info.list.Count; i ++) {
             HistoryUserInfo userInfo = info.list [i];
@@ -240,10 +239,9 @@ public class BattleMainView : BaseView {
                 GameObject obj = GameObject.Instantiate (prefabListItem, battleList.content);
                 battleItemList.Add (obj.GetComponent<BattleItem> ());
             }
-        } else if(addCount < 0){
-            for (int i = 0; i < battleItemList.Count; i ++) {
-                battleItemList [i].gameObject.SetActive (i < battleItemList.Count - -addCount);
-            }
+        }
+        for (int i = 0; i < battleItemList.Count; i ++) {
+            battleItemList [i].gameObject.SetActive (i < info.lastNetInfo.list.Count);
         }
         for (int i = 0; i < info.lastNetInfo.list.Count; i ++) {
             BattleUserInfo userInfo = info.lastNetInfo.list [i];

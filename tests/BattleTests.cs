@@ -49,6 +49,28 @@ namespace Tests
         }
 
         [Fact]
+        public void ListsShowEveryEntryOfAReplyThatFollowsAShorterOne()
+        {
+            using var game = AtHome();
+            var server = game.Server;
+            // Two won grabs, each grabbed back and told by a heartbeat: two rows in each history list. Then shorter
+            // replies (a new rival group by video, the lists reloaded), then full ones again.
+            var output = game.Play("tap btnRedBattle/btn",
+                "tap BattleItem(Clone)/btnBattle#1", "tap btnPause", "tap btnOk",
+                "tap BattleItem(Clone)/btnBattle#1", "tap btnPause", "tap btnOk",
+                "wait 700", "tap btnOk", "wait 700", "tap btnOk", "tap tgRevenge", "tap btnHistory", "screen",
+                (System.Action)(() => { server.RivalsPerGroup = 3; server.HistoryLength = 1; }),
+                "tap BattleHistoryView/mCloseBtn", "tap btnHistory", "screen", "tap BattleHistoryView/mCloseBtn",
+                "tap tgBattle", "tap btnChange", "screen", "tap tgRevenge", "screen",
+                (System.Action)(() => { server.RivalsPerGroup = 5; server.HistoryLength = 50; }),
+                "tap tgBattle", "tap btnChange", "screen", "tap tgRevenge", "tap btnHistory", "screen");
+            // Rows counted per screen: rivals, revenges, grabs in the history.
+            var counts = GamePlay.Screens(output).Select(screen => string.Join(" ",
+                new[] { "BattleItem", "RevengeItem", "HistoryItem" }.Select(row => GamePlay.Count(screen, row + @"\(Clone\)/txtName")))).ToList();
+            Assert.Equal(new[] { "0 2 2", "0 2 1", "3 0 0", "0 1 0", "5 0 0", "0 2 2" }, counts);
+        }
+
+        [Fact]
         public void ALostGrabUsesATryAndWithNoneLeftAfterARestartAGrabIsRefused()
         {
             using var game = AtHome(triesADay: 1);

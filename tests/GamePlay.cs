@@ -5,7 +5,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Diagnostics;
 using System.IO;
+using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading;
+using System.Threading.Tasks;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -25,8 +28,11 @@ namespace Tests
             return this;
         }
 
-        /// <summary>Launches the game, runs the commands (one a line, as a person types them) and returns all it printed.</summary>
-        public string Play(params string[] commands)
+        /// <summary>
+        /// Launches the game, runs the commands (one a line, as a person types them) and returns all it printed. A step
+        /// may also be an Action, run here once the game has done the commands before it (such as a change to the server).
+        /// </summary>
+        public string Play(params object[] steps)
         {
             var player = Path.Combine(AppContext.BaseDirectory, "Player.dll");
             var info = new ProcessStartInfo("dotnet", "\"" + player + "\"")
@@ -41,11 +47,28 @@ namespace Tests
             info.Environment["GAME_SERVER"] = Server != null ? Server.BaseUrl : "http://127.0.0.1:9";
             using var process = Process.Start(info);
             var stderr = process.StandardError.ReadToEndAsync();
-            var stdout = process.StandardOutput.ReadToEndAsync();
-            foreach (var command in commands) process.StandardInput.WriteLine(command);
+            var stdout = new StringBuilder();
+            var reading = Task.Run(() =>
+            {
+                var buffer = new char[4096];
+                for (int n; (n = process.StandardOutput.Read(buffer, 0, buffer.Length)) > 0;) lock (stdout) stdout.Append(buffer, 0, n);
+            });
+            string printed() { lock (stdout) return stdout.ToString(); }
+            int marks = 0;
+            foreach (var step in steps)
+            {
+                if (step is Action action)
+                {
+                    process.StandardInput.WriteLine("wait 0");
+                    for (marks++; Count(printed(), "> wait 0\n") < marks; Thread.Sleep(50)) Assert.False(process.HasExited, "the game ended first");
+                    action();
+                }
+                else process.StandardInput.WriteLine(step);
+            }
             process.StandardInput.Close();
             Assert.True(process.WaitForExit(120000), "the game did not end");
-            return stdout.Result + stderr.Result;
+            reading.Wait();
+            return printed() + stderr.Result;
         }
 
         /// <summary>Finds the first `count` spots of the level on screen, alternating the pictures, and waits for the result screen.</summary>

@@ -34,13 +34,16 @@ namespace GameServer {
         private const int STATUS_NONE = 0, STATUS_ING = 1, STATUS_FINISH = 2, STATUS_ING_AGAIN = 3;
         private const int HEART_SAFE = 10, HEART_DELETED = 11;
         private const int TYPE_GRAB = 1, TYPE_FIGHT_BACK = 2;
-        private const int RIVALS_PER_GROUP = 5;
 
         /// <summary>Withdrawal threshold (UserData.redrawCash); a withdrawal takes this amount.</summary>
         public int RedrawThreshold { get; set; } = 10000;
         /// <summary>Grabs a day and extra grabs by video, sent with each rival group.</summary>
         public int DayCount { get; set; } = 5;
         public int VideoCount { get; set; } = 3;
+        /// <summary>Rivals in each new group.</summary>
+        public int RivalsPerGroup { get; set; } = 5;
+        /// <summary>A history list (grabs, robberies) answers its latest entries, at most this many.</summary>
+        public int HistoryLength { get; set; } = 50;
         /// <summary>The remote-config JSON, by default remote_config.json beside this assembly.</summary>
         public string ConfigFile { get; set; } =
             Path.Combine(Path.GetDirectoryName(typeof(Server).Assembly.Location), "remote_config.json");
@@ -325,7 +328,7 @@ namespace GameServer {
         private object BattleInfos(Player p) {
             p.Sig++;
             List<Rival> list = new List<Rival>();
-            for (int i = 0; i < RIVALS_PER_GROUP; i++) {
+            for (int i = 0; i < RivalsPerGroup; i++) {
                 int n = ++p.RivalCount;
                 int total = 1000 + n * 1373 % 9000;
                 Rival rival = new Rival { name = "玩家" + (20000 + n), total = total, credit = Math.Max(1, total / 10), result = n % 3 == 0 ? 0 : 1 };
@@ -380,9 +383,9 @@ namespace GameServer {
             return Fail(CODE_BAD_REQUEST, "type must be 0 or 2");
         }
 
-        /// <summary>HistoryInfos {totalBattle, totalRevenge, list}.</summary>
+        /// <summary>HistoryInfos {totalBattle, totalRevenge, list}: the latest HistoryLength entries.</summary>
         private object History(Player p, List<Entry> list) {
-            return Ok(new { totalBattle = p.TotalBattle, totalRevenge = p.TotalRevenge, list });
+            return Ok(new { totalBattle = p.TotalBattle, totalRevenge = p.TotalRevenge, list = list.Skip(Math.Max(0, list.Count - HistoryLength)).ToList() });
         }
 
         /// <summary>
