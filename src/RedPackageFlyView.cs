@@ -1,7 +1,7 @@
 /*
  * Packet that drops in and then flies into the reward button. When the flight ends, it marks an
- * unopened reward and makes the button pulse through the dismiss hook. A tap before then opens the
- * packet directly.
+ * unopened reward and makes the button pulse through the dismiss hook. A tap before then ends the
+ * flight and opens the packet directly.
  */
 using System.Linq;
 using ThirdInnerSdk;
@@ -100,6 +100,10 @@ public class RedPackageFlyView : BaseView
     private void OnClick()
     {
         Debug.Log("OnClick");
+        // The flight ends here with the view, so the packet opened now is not marked unopened again.
+        DOTween.Kill(rootObj.transform);
+        DOTween.Kill(this);
+        UIPopSelf();
         MonoSingletionBase<RedPacketManager>.Instance.OnRedPacketClick("fly", true);
         // Listeners are removed so that a second tap cannot open the packet again.
         openButton.onClick.RemoveAllListeners();

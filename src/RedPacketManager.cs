@@ -312,7 +312,7 @@ public class RedPacketManager : MonoSingleton<RedPacketManager>
     {
         if (IsRedPacketWorking())
         {
-            redPackageButton.gameObject.SetActive(true);
+            SetRedPacketButtonActive(true);
             OnRedPacketResumeUi(redPackageButton);
         }
 

@@ -50,6 +50,24 @@ namespace Tests
         }
 
         [Fact]
+        public void APacketTappedInFlightOpensAndTheButtonDoesNotOfferItAgain()
+        {
+            using var game = new GamePlay().WithServer();
+            var config = Path.Combine(game.DataDir, "remote_config.json");
+            Directory.CreateDirectory(game.DataDir);
+            File.WriteAllText(config, File.ReadAllText(game.Server.ConfigFile).Replace("\"levelLimitFinishLevelRed\": 50", "\"levelLimitFinishLevelRed\": 1"));
+            game.Server.ConfigFile = config;
+            // The packet put off flies in at the result screen; it is tapped while still in flight.
+            var output = game.Play(Then(FourSpots, "key Escape", "tap btnCenter", "tap item1/image/SpotButton(Clone)#5",
+                "wait 2", "screen", "tap RedPackageFly/rootObj/openButton", "wait 2", "screen"));
+            var screens = GamePlay.Screens(output);
+            Assert.Contains("RedPackageFly/rootObj/openButton", screens[0]);
+            Assert.Contains("RedPackageView1/titleImage <title_new_user>", screens[1]);
+            Assert.DoesNotContain("RedPackageFly", screens[1]);
+            Assert.DoesNotContain("LevelCompleteView/redPackageBtn/imageCanOpen", screens[1]);
+        }
+
+        [Fact]
         public void AfterTheFreePacketTheButtonOffersTheNextForAVideo()
         {
             using var game = new GamePlay().WithServer();
