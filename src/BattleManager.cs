@@ -291,7 +291,7 @@ public class BattleManager : MonoBehaviourSingleton<BattleManager>
 
     public void SendOpenBattleGame()
     {
-        AnalyticsTool.inst.EventBuild("OPEN_BATTLE_MAIN");
+        AnalyticsTool.inst.EventBuild("OPEN_BATTLE_GAME");
     }
 
     /**

@@ -178,6 +178,7 @@ public class RedPackageView1 : AnimateView
 
     private void OnQueryReward(object obj)
     {
+        Message.RemoveListener(OPERATION.QUERY_REWARD, OnQueryReward);
         // A response that is not a BaseResponseInfo closes the screen without moving on to the
         // next one.
         var response = obj as BaseResponseInfo;
@@ -190,7 +191,6 @@ public class RedPackageView1 : AnimateView
         RedPacketManager.Instance.OnRedPacketDismiss("true|true", true);
         // credit is divided by 100 for the event, so a credit of 150 is reported as 1.5.
         RedPacketManager.Instance.SendRedOpenFinishEvent(response.credit / 100f, envsource, "success");
-        Message.RemoveListener(OPERATION.QUERY_REWARD, OnQueryReward);
         _waitingForComplete = true;
         if (_videoRewarded)
         {
