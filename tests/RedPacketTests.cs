@@ -88,6 +88,17 @@ namespace Tests
         }
 
         [Fact]
+        public void AVideoPacketWhoseOfferFailsIsNotOfferedAtTheLastOnesCredit()
+        {
+            using var game = new GamePlay().WithServer();
+            // The free packet is saved; then the server is gone, so the next packet's offer fails after its video.
+            var output = game.Play(Then(FourSpots, "tap openRedPackageBtn", "tap okBtn", "tap continueBtn")
+                .Append<object>((System.Action)game.Server.Stop).Concat(new[] { "tap " + Button, "tap openRedPackageBtn", "screen" }).ToArray());
+            Assert.Contains("Red OnReward", output);
+            Assert.DoesNotContain("RedPackageView2", GamePlay.LastScreen(output));
+        }
+
+        [Fact]
         public void AtTheThresholdTheFormSendsTheWithdrawalWhichTheHistoryLists()
         {
             using var game = new GamePlay().WithServer();
