@@ -50,6 +50,24 @@ namespace Tests
         }
 
         [Fact]
+        public void APacketTappedInFlightOpensAndTheButtonDoesNotOfferItAgain()
+        {
+            using var game = new GamePlay().WithServer();
+            var config = Path.Combine(game.DataDir, "remote_config.json");
+            Directory.CreateDirectory(game.DataDir);
+            File.WriteAllText(config, File.ReadAllText(game.Server.ConfigFile).Replace("\"levelLimitFinishLevelRed\": 50", "\"levelLimitFinishLevelRed\": 1"));
+            game.Server.ConfigFile = config;
+            // The packet put off flies in at the result screen; it is tapped while still in flight.
+            var output = game.Play(Then(FourSpots, "key Escape", "tap btnCenter", "tap item1/image/SpotButton(Clone)#5",
+                "wait 2", "screen", "tap RedPackageFly/rootObj/openButton", "wait 2", "screen"));
+            var screens = GamePlay.Screens(output);
+            Assert.Contains("RedPackageFly/rootObj/openButton", screens[0]);
+            Assert.Contains("RedPackageView1/titleImage <title_new_user>", screens[1]);
+            Assert.DoesNotContain("RedPackageFly", screens[1]);
+            Assert.DoesNotContain("LevelCompleteView/redPackageBtn/imageCanOpen", screens[1]);
+        }
+
+        [Fact]
         public void AfterTheFreePacketTheButtonOffersTheNextForAVideo()
         {
             using var game = new GamePlay().WithServer();
@@ -67,6 +85,17 @@ namespace Tests
             // Closing the balance screen is counted for the interstitial rule, and kept.
             Assert.Contains("i\tcall_UserCloseRedPacketAfterRewarded\t1", File.ReadAllText(Path.Combine(game.DataDir, "PlayerPrefs.txt")));
             Assert.DoesNotContain("[Exception]", output);
+        }
+
+        [Fact]
+        public void AVideoPacketWhoseOfferFailsIsNotOfferedAtTheLastOnesCredit()
+        {
+            using var game = new GamePlay().WithServer();
+            // The free packet is saved; then the server is gone, so the next packet's offer fails after its video.
+            var output = game.Play(Then(FourSpots, "tap openRedPackageBtn", "tap okBtn", "tap continueBtn")
+                .Append<object>((System.Action)game.Server.Stop).Concat(new[] { "tap " + Button, "tap openRedPackageBtn", "screen" }).ToArray());
+            Assert.Contains("Red OnReward", output);
+            Assert.DoesNotContain("RedPackageView2", GamePlay.LastScreen(output));
         }
 
         [Fact]
