@@ -82,6 +82,21 @@ namespace Tests
         }
 
         [Fact]
+        public void LastSpotFoundInTheFinalSecondCompletesTheLevelOnceAsAWin()
+        {
+            using var game = new GamePlay();
+            // Level 2, whose start does not wait on the launch's requests.
+            var output = game.Play(Commands(GamePlay.FindSpots(5), new[] { "tap btnNext", "wait 2" },
+                GamePlay.FindSpots(4).SkipLast(1), new[] { "wait 113", "screen" }, GamePlay.FindSpots(5).Skip(4), new[] { "screen" }));
+            var screens = GamePlay.Screens(output);
+            Assert.Equal(1, Clock(screens[0]));
+            // The clock stops while the finish effects play, so it never runs out under them.
+            Assert.Equal(2, GamePlay.Count(output, "TalkingData event GameFinish "));
+            Assert.DoesNotContain("isTimeout=True", output);
+            Assert.Contains(Result + "succeedGo/Text \"过关!\"", screens[1]);
+        }
+
+        [Fact]
         public void HintGuidesToAnUnfoundSpotFreeFirstThenByVideo()
         {
             using var game = new GamePlay();

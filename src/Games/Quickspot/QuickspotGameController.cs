@@ -422,8 +422,8 @@ namespace Games.Quickspot
 
         /// <summary>
         /// Counts found spots and compares them with the level's successCnt. When reached, it marks
-        /// the round as over and disables the hint at once, so no further taps are counted while
-        /// the finish effects play.
+        /// the round as over, stops the clock and disables the hint at once, so no further taps
+        /// are counted and the time cannot run out while the finish effects play.
         /// </summary>
         private bool CheckComplete()
         {
@@ -443,6 +443,7 @@ namespace Games.Quickspot
 
             SetHint(false);
             isOver = true;
+            PauseTime();
             return true;
         }
 
