@@ -334,10 +334,10 @@ public class FlyPanelController : MonoBehaviour
                 LogUtil.LogError("FlyPanelAnim: " + (e == null ? "error" : e + ""));
             }
         }))
-            .OnComplete(() => { })
-            .OnStart(() =>
+            .OnStart(() => { })
+            .OnComplete(() =>
             {
-                // Runs when the sequence starts: a loop that already exists is faded over 0.2 s
+                // Runs when the sequence ends: a loop that already exists is faded over 0.2 s
                 // and stopped before DestroySelf; with none, DestroySelf runs at once.
                 if (audioSource != null)
                 {

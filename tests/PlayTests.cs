@@ -2,6 +2,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -94,6 +95,21 @@ namespace Tests
             Assert.Equal(2, GamePlay.Count(output, "TalkingData event GameFinish "));
             Assert.DoesNotContain("isTimeout=True", output);
             Assert.Contains(Result + "succeedGo/Text \"过关!\"", screens[1]);
+        }
+
+        [Fact]
+        public void CoinsFlyOnTheShownPanelWhichGoesAfterTheLastArrives()
+        {
+            InProcess.Reset();
+            var fly = new GameObject("FlyPanel", typeof(RectTransform)).AddComponent<FlyPanelController>();
+            fly.panelLevel1 = new GameObject("panelLevel1", typeof(RectTransform));
+            fly.panelLevel1.transform.SetParent(fly.transform);
+            for (int i = 0; i < 3; i++) new GameObject("coin", typeof(RectTransform)).transform.SetParent(fly.panelLevel1.transform);
+            var shown = new List<bool>();
+            fly.showAnim(Vector3.zero, Vector3.one, Vector3.one * 2, FlyPanelController.FlyLevel.Level_1, (coin, time) => shown.Add(fly.gameObject.activeSelf));
+            Assert.True(InProcess.RunUntil(() => shown.Count == 3));
+            Assert.All(shown, Assert.True);
+            Assert.True(InProcess.RunUntil(() => !fly.gameObject.activeSelf));
         }
 
         [Fact]
