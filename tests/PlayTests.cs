@@ -113,6 +113,23 @@ namespace Tests
         }
 
         [Fact]
+        public void AutoPanOfAZoomedPictureStopsAtItsSpot()
+        {
+            InProcess.Reset();
+            var item = new GameObject("item1", typeof(RectTransform)).AddComponent<Games.Quickspot.GameItem>();
+            EngineHost.Fill(item);
+            item.prefab = new GameObject("SpotButton", typeof(RectTransform), typeof(BtnItme));
+            EngineHost.Fill(item.prefab.GetComponent<BtnItme>());
+            item.image.rectTransform.sizeDelta = new Vector2(1000, 800);
+            item.Init(new[] { new ixlenia.ConfigRect { x = 600, y = 300, w = 50, h = 50 } }, "none", "Park");
+            item.SetScale(2, false);
+            item.Move(0);
+            for (int i = 0; i < 10; i++) EngineHost.Frame();
+            // The spot sits at (100, 100): at 200% the picture pans to its target (200, 200) and stays, inside its (500, 400) limits.
+            Assert.Equal(new Vector3(200, 200, 0), item.image.transform.localPosition);
+        }
+
+        [Fact]
         public void HintGuidesToAnUnfoundSpotFreeFirstThenByVideo()
         {
             using var game = new GamePlay();

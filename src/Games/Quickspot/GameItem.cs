@@ -263,10 +263,10 @@ public class GameItem : MonoBehaviour, IPointerClickHandler, IBeginDragHandler, 
             Vector2 current = image.transform.localPosition;
             if (Vector2.Distance(current, targetPos) <= 1)
             {
-                image.transform.localPosition = current;
+                image.transform.localPosition = targetPos;
                 isMove = false;
             }
-            var v2 = ((Vector2)image.transform.localPosition) - targetPos;
+            var v2 = targetPos - ((Vector2)image.transform.localPosition);
             SetMove(v2);
         }
     }
