@@ -138,14 +138,15 @@ public class LevelCompleteView : UI.AnimateView
     {
         if(AdTool.inst.IsRewardAvaiable())
         {
-            // All buttons are locked once an action starts so a second tap cannot run another.
+            // All buttons are locked once an action starts so a second tap cannot run another;
+            // a video that closes or fails unlocks them again.
             switchBtns(false);
             AdTool.inst.ShowVideo(source, () =>
             {
                 // Runs only when the reward video callback fires.
                 UIPopSelf();
                 Singleton<GameMgr>.Instance.ResurgenceGame();
-            });
+            }, () => switchBtns(true), null, () => switchBtns(true));
         }
     }
 
