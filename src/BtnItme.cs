@@ -115,6 +115,7 @@ public class BtnItme : MonoBehaviour, System.IDisposable
     public void Dispose()
     {
         index = -1;
+        isCheckCloseGuide = false;
         anim.enabled = false;
         gameObject.SetActive(false);
         guide.gameObject.SetActive(false);

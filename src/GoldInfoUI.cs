@@ -15,7 +15,7 @@ public class GoldInfoUI:MonoBehaviour {
         // so animTime 0.25 gives 2 pulses plus 1 for the remainder, which is 3 pulses lasting
         // 0.3s.
         int loop = (int) (animTime / tweenTime);
-        if (animTime % tweenTime > 0) {
+        if (loop < animTime / tweenTime) {
             loop ++;
         }
         var sequence = DOTween.Sequence();

@@ -69,6 +69,7 @@ public class HomeView : UI.AnimateView
         Singleton<HUIEventManager>.Instance.
            RemoveUIEventListener(
                enUIEventID.Data_PlayerVit_Changed, OnVitChangedEvent);
+        Message.RemoveListener(OPERATION.START_USER_ACCOUNT, OnStartUser);
         base.OnExit(context);
         ClearCaches();
         SetActive(false);

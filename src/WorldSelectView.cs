@@ -98,7 +98,7 @@ public class WorldSelectView : AnimateView
 
         var maxItemsHeight = startPosition + itemHeight * worlds.Count + ((worlds.Count - 1) * spacingBottom);
         group.transform.SetHeight(maxItemsHeight);
-        group.transform.localPosition = new Vector3(group.transform.localPosition.x, sectionItemPos, group.transform.localPosition.y);
+        group.transform.localPosition = new Vector3(group.transform.localPosition.x, sectionItemPos, group.transform.localPosition.z);
         this.StartCoroutine(PlayItemAnimation(false, () =>
         {
             this.StartCoroutine(PlayFire());

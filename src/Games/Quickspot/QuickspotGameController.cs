@@ -81,6 +81,7 @@ namespace Games.Quickspot
         private Vector2 lastOnePos;
         private Vector2 lastTwoPos;
         private Vector2 lastSinglePos;
+        private int lastTouchCount;
         public Slider slider;
         public InputField inputField;
         public Button btnToLevel;
@@ -155,6 +156,7 @@ namespace Games.Quickspot
         {
             base.OnDestroy();
             Message.RemoveListener(MsgType.GAME_PLAY_STATE, OnGamePlayState);
+            Message.RemoveListener(ThirdInnerSdk.OPERATION.START_USER_ACCOUNT, OnStartUser);
             Singleton<HUIEventManager>.Instance.RemoveUIEventListener(enUIEventID.UI_Game_Hint, OnHintEvent);
             Singleton<HUIEventManager>.Instance.RemoveUIEventListener(enUIEventID.UI_Game_Reset, OnResetEvent);
         }
@@ -264,6 +266,7 @@ namespace Games.Quickspot
             // finishes. OnStartUser removes its own listener.
             if(!ThirdInnerSdk.MonkeySDK.inst.isLogin)
             {
+                Message.RemoveListener(ThirdInnerSdk.OPERATION.START_USER_ACCOUNT, OnStartUser);
                 Message.AddListener(ThirdInnerSdk.OPERATION.START_USER_ACCOUNT, OnStartUser);
             }
             MonoSingletionBase<RedPacketManager>.Instance.OnStageStart(level.uId, level.successCnt, Singleton<GameMgr>.Instance.GetGameMode);
@@ -494,9 +497,15 @@ namespace Games.Quickspot
                 return;
             }
 
+            // A finger added or lifted in the middle of a drag starts it again from the fingers'
+            // current positions, so the zoom or pan does not jump.
+            if (Input.touchCount != lastTouchCount)
+            {
+                OnBeginDrag(eventData);
+            }
+
             // With two or more fingers the drag is treated as a pinch, using only the first two
-            // touches. lastDistance comes from OnBeginDrag, so adding a second finger in the
-            // middle of a drag compares against whatever distance was stored last.
+            // touches.
             if (Input.touchCount > 1)
             {
                 DoubleDrag(Input.GetTouch(0).position, Input.GetTouch(1).position);
@@ -515,13 +524,14 @@ namespace Games.Quickspot
                 return;
             }
             isDrag = true;
+            lastTouchCount = Input.touchCount;
             if (Input.touchCount > 1)
             {
                 lastOnePos = Input.GetTouch(0).position;
                 lastTwoPos = Input.GetTouch(1).position;
                 lastDistance = Vector2.Distance(lastOnePos, lastTwoPos);
             }
-            else
+            else if (Input.touchCount > 0)
             {
                 lastSinglePos = Input.GetTouch(0).position;
             }
