@@ -318,11 +318,14 @@ public class FlyPanelController : MonoBehaviour
         }
 
         // Appended after the last move: ramps the loop volume from 0.8 to 0 over 0.2 s, then stops
-        // the loop.
+        // the loop; with sound effects muted there is no loop to ramp.
         mainSequence.Append(DOTween.To(
             x =>
             {
-                audioSource.volume = x;
+                if (audioSource != null)
+                {
+                    audioSource.volume = x;
+                }
             }, 0.8f, 0, 0.2f).OnComplete(() =>
         {
             try

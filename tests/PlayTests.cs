@@ -101,6 +101,8 @@ namespace Tests
         public void CoinsFlyOnTheShownPanelWhichGoesAfterTheLastArrives()
         {
             InProcess.Reset();
+            // With sound effects off, so that no collect loop plays.
+            AudioManager.IsMuted = true;
             var fly = new GameObject("FlyPanel", typeof(RectTransform)).AddComponent<FlyPanelController>();
             fly.panelLevel1 = new GameObject("panelLevel1", typeof(RectTransform));
             fly.panelLevel1.transform.SetParent(fly.transform);
