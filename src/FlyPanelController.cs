@@ -318,11 +318,14 @@ public class FlyPanelController : MonoBehaviour
         }
 
         // Appended after the last move: ramps the loop volume from 0.8 to 0 over 0.2 s, then stops
-        // the loop.
+        // the loop; with sound effects muted there is no loop to ramp.
         mainSequence.Append(DOTween.To(
             x =>
             {
-                audioSource.volume = x;
+                if (audioSource != null)
+                {
+                    audioSource.volume = x;
+                }
             }, 0.8f, 0, 0.2f).OnComplete(() =>
         {
             try
@@ -334,10 +337,10 @@ public class FlyPanelController : MonoBehaviour
                 LogUtil.LogError("FlyPanelAnim: " + (e == null ? "error" : e + ""));
             }
         }))
-            .OnComplete(() => { })
-            .OnStart(() =>
+            .OnStart(() => { })
+            .OnComplete(() =>
             {
-                // Runs when the sequence starts: a loop that already exists is faded over 0.2 s
+                // Runs when the sequence ends: a loop that already exists is faded over 0.2 s
                 // and stopped before DestroySelf; with none, DestroySelf runs at once.
                 if (audioSource != null)
                 {

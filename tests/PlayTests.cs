@@ -2,6 +2,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -79,6 +80,55 @@ namespace Tests
             // The video pays out at once: the round goes on with 60 seconds, one of them played.
             Assert.DoesNotContain(Result, screens[1]);
             Assert.Equal(59, Clock(screens[1]));
+        }
+
+        [Fact]
+        public void LastSpotFoundInTheFinalSecondCompletesTheLevelOnceAsAWin()
+        {
+            using var game = new GamePlay();
+            // Level 2, whose start does not wait on the launch's requests.
+            var output = game.Play(Commands(GamePlay.FindSpots(5), new[] { "tap btnNext", "wait 2" },
+                GamePlay.FindSpots(4).SkipLast(1), new[] { "wait 113", "screen" }, GamePlay.FindSpots(5).Skip(4), new[] { "screen" }));
+            var screens = GamePlay.Screens(output);
+            Assert.Equal(1, Clock(screens[0]));
+            // The clock stops while the finish effects play, so it never runs out under them.
+            Assert.Equal(2, GamePlay.Count(output, "TalkingData event GameFinish "));
+            Assert.DoesNotContain("isTimeout=True", output);
+            Assert.Contains(Result + "succeedGo/Text \"过关!\"", screens[1]);
+        }
+
+        [Fact]
+        public void CoinsFlyOnTheShownPanelWhichGoesAfterTheLastArrives()
+        {
+            InProcess.Reset();
+            // With sound effects off, so that no collect loop plays.
+            AudioManager.IsMuted = true;
+            var fly = new GameObject("FlyPanel", typeof(RectTransform)).AddComponent<FlyPanelController>();
+            fly.panelLevel1 = new GameObject("panelLevel1", typeof(RectTransform));
+            fly.panelLevel1.transform.SetParent(fly.transform);
+            for (int i = 0; i < 3; i++) new GameObject("coin", typeof(RectTransform)).transform.SetParent(fly.panelLevel1.transform);
+            var shown = new List<bool>();
+            fly.showAnim(Vector3.zero, Vector3.one, Vector3.one * 2, FlyPanelController.FlyLevel.Level_1, (coin, time) => shown.Add(fly.gameObject.activeSelf));
+            Assert.True(InProcess.RunUntil(() => shown.Count == 3));
+            Assert.All(shown, Assert.True);
+            Assert.True(InProcess.RunUntil(() => !fly.gameObject.activeSelf));
+        }
+
+        [Fact]
+        public void AutoPanOfAZoomedPictureStopsAtItsSpot()
+        {
+            InProcess.Reset();
+            var item = new GameObject("item1", typeof(RectTransform)).AddComponent<Games.Quickspot.GameItem>();
+            EngineHost.Fill(item);
+            item.prefab = new GameObject("SpotButton", typeof(RectTransform), typeof(BtnItme));
+            EngineHost.Fill(item.prefab.GetComponent<BtnItme>());
+            item.image.rectTransform.sizeDelta = new Vector2(1000, 800);
+            item.Init(new[] { new ixlenia.ConfigRect { x = 600, y = 300, w = 50, h = 50 } }, "none", "Park");
+            item.SetScale(2, false);
+            item.Move(0);
+            for (int i = 0; i < 10; i++) EngineHost.Frame();
+            // The spot sits at (100, 100): at 200% the picture pans to its target (200, 200) and stays, inside its (500, 400) limits.
+            Assert.Equal(new Vector3(200, 200, 0), item.image.transform.localPosition);
         }
 
         [Fact]
