@@ -17,18 +17,25 @@ namespace Tests
 
         static string[] Then(string[] first, params string[] more) => first.Concat(more).ToArray();
 
-        [Fact]
-        public void PutOffFreePacketFliesIntoTheResultButtonWhichOpensItAndSavesItsCredit()
+        /// <summary>The back key puts the free packet off (and asks whether to quit the level: no); the last spot ends the level.</summary>
+        static readonly string[] PutOffThenFinish = Then(FourSpots, "key Escape", "tap btnCenter", "tap item1/image/SpotButton(Clone)#5");
+
+        /// <summary>A game with the server, offering packets at the result screen from level 1 on (the shipped config says 50, past the last level).</summary>
+        static GamePlay WithPacketsAtTheResult()
         {
-            using var game = new GamePlay().WithServer();
-            // Packets at the result screen from level 1 on (the shipped config says 50, past the last level).
+            var game = new GamePlay().WithServer();
             var config = Path.Combine(game.DataDir, "remote_config.json");
             Directory.CreateDirectory(game.DataDir);
             File.WriteAllText(config, File.ReadAllText(game.Server.ConfigFile).Replace("\"levelLimitFinishLevelRed\": 50", "\"levelLimitFinishLevelRed\": 1"));
             game.Server.ConfigFile = config;
-            // The back key puts the free packet off (and asks whether to quit the level: no); the last spot ends the level.
-            var output = game.Play(Then(FourSpots, "key Escape", "tap btnCenter", "tap item1/image/SpotButton(Clone)#5",
-                "wait 4", "screen", "tap LevelCompleteView/redPackageBtn/btn", "screen",
+            return game;
+        }
+
+        [Fact]
+        public void PutOffFreePacketFliesIntoTheResultButtonWhichOpensItAndSavesItsCredit()
+        {
+            using var game = WithPacketsAtTheResult();
+            var output = game.Play(Then(PutOffThenFinish, "wait 4", "screen", "tap LevelCompleteView/redPackageBtn/btn", "screen",
                 "tap openRedPackageBtn", "screen", "tap okBtn", "screen", "tap withdrawBtn", "screen"));
             var screens = output.Split("> screen");
             Assert.Contains("RedPacketManager::TryShowRedPacket fly", output);
@@ -52,14 +59,9 @@ namespace Tests
         [Fact]
         public void APacketTappedInFlightOpensAndTheButtonDoesNotOfferItAgain()
         {
-            using var game = new GamePlay().WithServer();
-            var config = Path.Combine(game.DataDir, "remote_config.json");
-            Directory.CreateDirectory(game.DataDir);
-            File.WriteAllText(config, File.ReadAllText(game.Server.ConfigFile).Replace("\"levelLimitFinishLevelRed\": 50", "\"levelLimitFinishLevelRed\": 1"));
-            game.Server.ConfigFile = config;
+            using var game = WithPacketsAtTheResult();
             // The packet put off flies in at the result screen; it is tapped while still in flight.
-            var output = game.Play(Then(FourSpots, "key Escape", "tap btnCenter", "tap item1/image/SpotButton(Clone)#5",
-                "wait 2", "screen", "tap RedPackageFly/rootObj/openButton", "wait 2", "screen"));
+            var output = game.Play(Then(PutOffThenFinish, "wait 2", "screen", "tap RedPackageFly/rootObj/openButton", "wait 2", "screen"));
             var screens = GamePlay.Screens(output);
             Assert.Contains("RedPackageFly/rootObj/openButton", screens[0]);
             Assert.Contains("RedPackageView1/titleImage <title_new_user>", screens[1]);
