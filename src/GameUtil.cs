@@ -567,14 +567,16 @@ public static class GameUtil
 
     private static MethodInfo clearMethod = null;
 
-    [ThreadStatic] private static StringBuilder s_CachedStringBuilder = new StringBuilder(1024);
+    [ThreadStatic] private static StringBuilder s_CachedStringBuilder;
+    // A ThreadStatic initializer runs on the first thread only, so each thread makes its own builder here.
+    private static StringBuilder CachedStringBuilder => s_CachedStringBuilder ??= new StringBuilder(1024);
     public static string Format(string format, object arg0)
     {
         if (format == null)
         {
             return string.Empty;
         }
-        (s_CachedStringBuilder ??= new StringBuilder(1024)).Length = 0;
+        CachedStringBuilder.Length = 0;
         s_CachedStringBuilder.AppendFormat(format, arg0);
         return s_CachedStringBuilder.ToString();
     }
@@ -593,7 +595,7 @@ public static class GameUtil
             return string.Empty;
         }
 
-        (s_CachedStringBuilder ??= new StringBuilder(1024)).Length = 0;
+        CachedStringBuilder.Length = 0;
         s_CachedStringBuilder.AppendFormat(format, arg0, arg1);
         return s_CachedStringBuilder.ToString();
     }
@@ -613,7 +615,7 @@ public static class GameUtil
             return string.Empty;
         }
 
-        (s_CachedStringBuilder ??= new StringBuilder(1024)).Length = 0;
+        CachedStringBuilder.Length = 0;
         s_CachedStringBuilder.AppendFormat(format, arg0, arg1, arg2);
         return s_CachedStringBuilder.ToString();
     }
@@ -636,7 +638,7 @@ public static class GameUtil
             return string.Empty;
         }
 
-        (s_CachedStringBuilder ??= new StringBuilder(1024)).Length = 0;
+        CachedStringBuilder.Length = 0;
         s_CachedStringBuilder.AppendFormat(format, args);
         return s_CachedStringBuilder.ToString();
     }

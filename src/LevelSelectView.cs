@@ -132,7 +132,8 @@ public class LevelSelectView : UI.AnimateView
 
         // Scrolls so the row of the current level is in view. For example, with 4 columns, 20
         // levels and current 8: 1 - 8/4/5 + 1/5 = 0.8.
-        scrollRect.verticalNormalizedPosition = 1f - (float)_id / (float)group.constraintCount / Mathf.CeilToInt((float)length / group.constraintCount) + 1.0f / Mathf.CeilToInt((float)length / group.constraintCount);
+        int rows = Mathf.CeilToInt((float)length / group.constraintCount);
+        scrollRect.verticalNormalizedPosition = 1f - (float)_id / (float)group.constraintCount / rows + 1.0f / rows;
 
         AudioManager.PlayOneShot(eAudioId.audio_Slide);
     }
