@@ -111,19 +111,19 @@ public class UGUINativeAdUI : MonoBehaviour
             height = size.y;
             // Scale is relative to a 1080x1920 reference. For example, 720x1280 gives 0.667 on
             // each axis.
-            scale = new Vector2(Screen.width / 1080.0f, Screen.height / 1920.0f);
+            scale = new Vector2(Screen.width / LocalGlobalSetting.SCENE_WIDTH, Screen.height / LocalGlobalSetting.SCENE_HEIGHT);
             if (nativeAdType == NativeAdType.LevelComplete)
             {
                 if (isPadScreen())
                 {
                     // On pads both axes use 1920/height. For example, a 2048 height gives 0.9375.
-                    scale = new Vector2(1920 / (float)Screen.height, 1920 / (float)Screen.height);
+                    scale = new Vector2(LocalGlobalSetting.SCENE_HEIGHT / Screen.height, LocalGlobalSetting.SCENE_HEIGHT / Screen.height);
                 }
                 else
                 {
                     // On phones both axes use width/1080, which keeps the aspect ratio uniform.
                     // For example, a width of 720 gives 0.667.
-                    scale = new Vector2(Screen.width / 1080.0f, Screen.width / 1080.0f);
+                    scale = new Vector2(Screen.width / LocalGlobalSetting.SCENE_WIDTH, Screen.width / LocalGlobalSetting.SCENE_WIDTH);
                 }
                 transform.localScale = (Vector2)transform.localScale * scale;
             }

@@ -45,7 +45,7 @@ namespace Games.Quickspot.Script
             ATBannerAd.Instance.setListener(new BannerCallback());
 
             // 设置banner广告的宽高
-            var design = new Vector2(1080, 1920);
+            var design = new Vector2(LocalGlobalSetting.SCENE_WIDTH, LocalGlobalSetting.SCENE_HEIGHT);
             // Example: on a 720x1280 screen the ratio is (0.667, 0.667), so a rect 150 units tall
             // gives an ad 100 pixels high.
             var ratio = new Vector2(Screen.width/design.x, Screen.height/design.y);
