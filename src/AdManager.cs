@@ -745,7 +745,7 @@ public class AdManager : SimpleSingleton<AdManager>
       Common.GetSingleton().OnShow(unitId);
 
       // Watch state changes only for an empty unit id.
-      if (unitId == "")
+      if (unitId == ADDefine.AD_UNIT_NATIVE_FULL)
       {
         Common.GetSingleton().OnVideoWatch(true);
       }
@@ -763,7 +763,7 @@ public class AdManager : SimpleSingleton<AdManager>
     {
       // A native close removes the view from the map and runs the stored close callback.
       Dispose(unitId);
-      if (unitId == "")
+      if (unitId == ADDefine.AD_UNIT_NATIVE_FULL)
       {
         Common.GetSingleton().OnVideoWatch(false);
       }

@@ -202,7 +202,7 @@ public sealed class AdTool
         {
             return true;
         }
-        return SimpleSingleton<AdManager.Interstitial>.GetSingleton().isAvaiable("xxx");
+        return SimpleSingleton<AdManager.Interstitial>.GetSingleton().isAvaiable(ADDefine.AD_UNIT_INT_RESUME);
     }
 
     public void RequestAppresume(string source)
@@ -221,7 +221,7 @@ public sealed class AdTool
         }
         if (!IsAppresumeAvaiable())
         {
-            SimpleSingleton<AdManager.Interstitial>.GetSingleton().Load("xxx", source);
+            SimpleSingleton<AdManager.Interstitial>.GetSingleton().Load(ADDefine.AD_UNIT_INT_RESUME, source);
         }
     }
 
@@ -245,7 +245,7 @@ public sealed class AdTool
             return;
         }
         OnAdsWatchChange(true);
-        SimpleSingleton<AdManager.Interstitial>.GetSingleton().Show("xxx", AnalyticsPlace.AppResume.ToString(), () =>
+        SimpleSingleton<AdManager.Interstitial>.GetSingleton().Show(ADDefine.AD_UNIT_INT_RESUME, AnalyticsPlace.AppResume.ToString(), () =>
           {
               OnAdsWatchChange(false);
               RequestAppresume("ResumeAdClosed");
@@ -524,7 +524,7 @@ public sealed class AdTool
         }
         return GameUtil.TryCatchAction(() =>
         {
-            return SimpleSingleton<AdManager.Native>.GetSingleton().IsAvaiable("");
+            return SimpleSingleton<AdManager.Native>.GetSingleton().IsAvaiable(ADDefine.AD_UNIT_NATIVE_FULL);
         });
     }
     public bool IsNativeFullShowing()
@@ -536,7 +536,7 @@ public sealed class AdTool
         }
         return GameUtil.TryCatchAction(() =>
         {
-            return SimpleSingleton<AdManager.Native>.GetSingleton().IsShowing("");
+            return SimpleSingleton<AdManager.Native>.GetSingleton().IsShowing(ADDefine.AD_UNIT_NATIVE_FULL);
         });
     }
 
@@ -553,9 +553,9 @@ public sealed class AdTool
         }
         if (!IsNativeFullAvaiable())
         {
-            SimpleSingleton<AdManager.Native>.GetSingleton().Load("", source, (key, isSuccess) =>
+            SimpleSingleton<AdManager.Native>.GetSingleton().Load(ADDefine.AD_UNIT_NATIVE_FULL, source, (key, isSuccess) =>
             {
-                if (key == "" && !isSuccess)
+                if (key == ADDefine.AD_UNIT_NATIVE_FULL && !isSuccess)
                 {
                     RequestIntDefault(source);
                     RequestAppresume(source);
@@ -572,7 +572,7 @@ public sealed class AdTool
         }
         return GameUtil.TryCatchAction(() =>
         {
-            return SimpleSingleton<AdManager.Native>.GetSingleton().IsAvaiable("xxx2");
+            return SimpleSingleton<AdManager.Native>.GetSingleton().IsAvaiable(ADDefine.AD_UNIT_NATIVE_BANNER);
         });
     }
 
@@ -584,7 +584,7 @@ public sealed class AdTool
         }
         return GameUtil.TryCatchAction(() =>
         {
-            return SimpleSingleton<AdManager.Native>.GetSingleton().IsShowing("xxx2");
+            return SimpleSingleton<AdManager.Native>.GetSingleton().IsShowing(ADDefine.AD_UNIT_NATIVE_BANNER);
         });
     }
     public void RequestNativeBanner(string source)
@@ -599,7 +599,7 @@ public sealed class AdTool
         }
         if (!IsNativeBannerAvaiable())
         {
-            SimpleSingleton<AdManager.Native>.GetSingleton().Load("xxx2", source, null);
+            SimpleSingleton<AdManager.Native>.GetSingleton().Load(ADDefine.AD_UNIT_NATIVE_BANNER, source, null);
         }
     }
 
@@ -621,7 +621,7 @@ public sealed class AdTool
         bool ret = false;
         if (IsNativeBannerAvaiable())
         {
-            SimpleSingleton<AdManager.Native>.GetSingleton().Show(nativeUI, "xxx2", source, onClose);
+            SimpleSingleton<AdManager.Native>.GetSingleton().Show(nativeUI, ADDefine.AD_UNIT_NATIVE_BANNER, source, onClose);
             ret = true;
         }
         return ret;
@@ -631,7 +631,7 @@ public sealed class AdTool
     public void HideNativeBannerDefault(string source)
     {
         UnityEngine.Debug.Log("HideNativeBannerDefault");
-        SimpleSingleton<AdManager.Native>.GetSingleton().HideNative("xxx2", source);
+        SimpleSingleton<AdManager.Native>.GetSingleton().HideNative(ADDefine.AD_UNIT_NATIVE_BANNER, source);
         //延时下一帧，免得HideNative销毁了广告view还被使用了(normal连接process)
         Loom.QueueOnMainThread(() =>
         {

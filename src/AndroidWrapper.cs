@@ -188,7 +188,7 @@ public class AndroidWrapper : IMopubWrapper
       {
         // The native layer receives the key with a suffix, so the Show key is not the plain unit
         // id.
-        m_javaNativeVideoAdObj.CallStatic("Show", key + "|type1");
+        m_javaNativeVideoAdObj.CallStatic("Show", key + "|" + ADDefine.FULL_LAYOUT_TYPE);
       });
   }
 

@@ -43,11 +43,11 @@ public class MopubWrapper : MonoBehaviourSingleton<MopubWrapper>
     /// </summary>
     public bool IsNativeLoaded(string key)
     {
-        if ("" == key)
+        if (ADDefine.AD_UNIT_NATIVE_FULL == key)
         {
             return wrapper.IsNativeFullLoaded(key);
         }
-        else if ("xxx2" == key)
+        else if (ADDefine.AD_UNIT_NATIVE_BANNER == key)
         {
             return wrapper.IsNativeBannerLoaded(key);
         }
@@ -81,11 +81,11 @@ public class MopubWrapper : MonoBehaviourSingleton<MopubWrapper>
         {
             wrapper.LoadNativeCard(key);
         }
-        if ("" == key)
+        if (ADDefine.AD_UNIT_NATIVE_FULL == key)
         {
             wrapper.LoadNativeFull(key);
         }
-        else if ("xxx2" == key)
+        else if (ADDefine.AD_UNIT_NATIVE_BANNER == key)
         {
             wrapper.LoadNativeBanner(key);
         }
@@ -102,11 +102,11 @@ public class MopubWrapper : MonoBehaviourSingleton<MopubWrapper>
         {
             wrapper.ShowNativeCard(key, rect);
         }
-        if ("" == key)
+        if (ADDefine.AD_UNIT_NATIVE_FULL == key)
         {
             wrapper.ShowNativeFull(key);
         }
-        else if ("xxx2" == key)
+        else if (ADDefine.AD_UNIT_NATIVE_BANNER == key)
         {
             wrapper.ShowNativeBanner(key, rect);
         }
@@ -178,11 +178,11 @@ public class MopubWrapper : MonoBehaviourSingleton<MopubWrapper>
 
     public void HideNative(string key)
     {
-        if ("" == key)
+        if (ADDefine.AD_UNIT_NATIVE_FULL == key)
         {
             wrapper.HideNativeFull(key);
         }
-        if ("xxx2" == key)
+        if (ADDefine.AD_UNIT_NATIVE_BANNER == key)
         {
             wrapper.HideNativeBanner(key);
         }

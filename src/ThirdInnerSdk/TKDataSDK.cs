@@ -42,7 +42,7 @@ namespace ThirdInnerSdk {
             switch(unitId) {
                 case "YOUR_INTERSTITIAL_AD_UNIT_ID": return "INT_NORMAL";
                 case "YOUR_REWARDED_AD_UNIT_ID": return "REWARD";
-                case "xxx2": return "NATIVE_BANNER";
+                case ADDefine.AD_UNIT_NATIVE_BANNER: return "NATIVE_BANNER";
                 case "YOUR_NATIVE_BIGCARD_AD_UNIT_ID": return "NATIVE_BIGCARD";
                 case "YOUR_BANNER_AD_UNIT_ID": return "BANNER";
             }
