@@ -101,15 +101,15 @@ public class AdManager : SimpleSingleton<AdManager>
       // Every event goes to the log and to analytics; an empty source is reported as "null".
       Debug.LogFormat("Ixlenia AD {0} unit:{1} reason:{2} loadTime:{3} source:{4}", strEvent, unit, reason, loadSec, source);
       Dictionary<string, object> param = AnalyticsTool.inst.GetTempDic();
-      param.Add("adunit", unit);
-      param.Add("source", string.IsNullOrEmpty(source) ? "null" : source);
+      param.Add(AnalyticsDefine.AD_UNIT, unit);
+      param.Add(AnalyticsDefine.SOURCE, string.IsNullOrEmpty(source) ? "null" : source);
 
       // Only request and response events carry loadTime and msg. Times are milliseconds turned
       // into seconds: 2500 becomes 2.5, and the -1 passed with AD_Request becomes -0.001.
-      if ("AD_Request".Equals(strEvent) || "AD_Response".Equals(strEvent))
+      if (AnalyticsDefine.AD_REQUEST.Equals(strEvent) || AnalyticsDefine.AD_RESPONSE.Equals(strEvent))
       {
-        param.Add("loadTime", loadSec / 1000.0f);
-        param.Add("msg", reason);
+        param.Add(AnalyticsDefine.AD_LOAD_TIME, loadSec / 1000.0f);
+        param.Add(AnalyticsDefine.AD_MSG, reason);
       }
 
 
@@ -199,7 +199,7 @@ public class AdManager : SimpleSingleton<AdManager>
     /// </summary>
     public void Load(string unitId, string source)
     {
-      CollectAdData("AD_Request", unitId, "", -1, source);
+      CollectAdData(AnalyticsDefine.AD_REQUEST, unitId, "", -1, source);
       SetStartTime(unitId);
       SetLoadSource(unitId, source);
     }
@@ -210,7 +210,7 @@ public class AdManager : SimpleSingleton<AdManager>
     /// </summary>
     public void Show(string unitId, string source)
     {
-      CollectAdData("AD_Require", unitId, "", -1, source);
+      CollectAdData(AnalyticsDefine.AD_REQUIRE, unitId, "", -1, source);
       SetShowSource(unitId, source);
       SetStartTime(unitId);
     }
@@ -219,7 +219,7 @@ public class AdManager : SimpleSingleton<AdManager>
     {
       long loadTime = GetLoadTime(unitId);
       string source = GetLoadSource(unitId);
-      CollectAdData("AD_Response", unitId, "success", loadTime, source);
+      CollectAdData(AnalyticsDefine.AD_RESPONSE, unitId, "success", loadTime, source);
     }
 
     // 加载失败
@@ -227,7 +227,7 @@ public class AdManager : SimpleSingleton<AdManager>
     {
       long loadTime = GetLoadTime(unitId);
       string source = GetLoadSource(unitId);
-      CollectAdData("AD_Response", unitId, message, loadTime, source);
+      CollectAdData(AnalyticsDefine.AD_RESPONSE, unitId, message, loadTime, source);
       Loom.QueueOnMainThread(() =>
       {
         if (onFailed != null)
@@ -240,13 +240,13 @@ public class AdManager : SimpleSingleton<AdManager>
     // 点击
     public void OnClick(string unitId)
     {
-      CollectAdData("AD_Click", unitId, "", -1, GetShowSource(unitId));
+      CollectAdData(AnalyticsDefine.AD_CLICK, unitId, "", -1, GetShowSource(unitId));
     }
 
     // 广告打开
     public void OnShow(string unitId, Action onShow = null)
     {
-      CollectAdData("AD_Show", unitId, "", GetLoadTime(unitId), GetShowSource(unitId));
+      CollectAdData(AnalyticsDefine.AD_SHOW, unitId, "", GetLoadTime(unitId), GetShowSource(unitId));
       Loom.QueueOnMainThread(() =>
       {
         if (onShow != null)
@@ -259,7 +259,7 @@ public class AdManager : SimpleSingleton<AdManager>
     // 广告显示失败
     public void OnShowFailed(string unitId, string message, Action onFailed = null)
     {
-      CollectAdData("AD_ShowFailed", unitId, message, GetLoadTime(unitId), GetShowSource(unitId));
+      CollectAdData(AnalyticsDefine.AD_SHOW_FAILED, unitId, message, GetLoadTime(unitId), GetShowSource(unitId));
       Loom.QueueOnMainThread(() =>
       {
         if (onFailed != null)

@@ -289,7 +289,7 @@ public sealed class AdTool
             {
                 onClose();
             }
-            AnalyticsTool.inst.EventBuild("int_disabled");
+            AnalyticsTool.inst.EventBuild(AnalyticsDefine.EVENT_INTERSTITIAL_DISABLED);
             return false;
         }
         else if (!IsNormalAvaiable())
@@ -299,7 +299,7 @@ public sealed class AdTool
             {
                 onClose();
             }
-            AnalyticsTool.inst.EventBuild("int_not_ready");
+            AnalyticsTool.inst.EventBuild(AnalyticsDefine.EVENT_INTERSTITIAL_NOT_READY);
             return false;
         }
 
@@ -367,17 +367,17 @@ public sealed class AdTool
         Log("RewardVideo Show", source);
         if (IsNoAd)
         {
-            AnalyticsTool.inst.EventBuild("rv_disabled");
+            AnalyticsTool.inst.EventBuild(AnalyticsDefine.EVENT_RV_DISABLED);
             return false;
         }
         else if (!IsRewardUnlock)
         {
-            AnalyticsTool.inst.EventBuild("rv_disabled");
+            AnalyticsTool.inst.EventBuild(AnalyticsDefine.EVENT_RV_DISABLED);
             return false;
         }
         else if (!IsRewardAvaiable(true))
         {
-            AnalyticsTool.inst.EventBuild("rv_not_ready");
+            AnalyticsTool.inst.EventBuild(AnalyticsDefine.EVENT_RV_NOT_READY);
             return false;
         }
         OnAdsWatchChange(true);
@@ -386,7 +386,7 @@ public sealed class AdTool
         {
             if (!isReward)
             {
-                AnalyticsTool.inst.EventBuild("rp_error", "Code", 88004.ToString());
+                AnalyticsTool.inst.EventBuild(AnalyticsDefine.EVENT_RED_PACKET_ERROR, AnalyticsDefine.CODE, 88004.ToString());
             }
             if (isReward && onReward != null)
             {
@@ -429,7 +429,7 @@ public sealed class AdTool
             {
                 onClosedOrFail();
             }
-            AnalyticsTool.inst.EventBuild("rp_error", "Code", 88005.ToString());
+            AnalyticsTool.inst.EventBuild(AnalyticsDefine.EVENT_RED_PACKET_ERROR, AnalyticsDefine.CODE, 88005.ToString());
             RequestReward("RewardAdFailed");
         });
 

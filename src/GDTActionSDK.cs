@@ -38,7 +38,7 @@ public class GDTActionSDK
             return;
         }
 
-        if (actionName == "Level_Finish")
+        if (actionName == AnalyticsDefine.LEVEL_FINISH)
             ReportFinish(actionParam);
     }
 

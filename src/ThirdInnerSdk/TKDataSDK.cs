@@ -31,8 +31,8 @@ namespace ThirdInnerSdk {
 
             // Ad events get the format appended with no separator, e.g. "AD_SHOW" with a rewarded
             // unit becomes "AD_SHOWREWARD".
-            if(eventName.Contains("AD_") && dic.ContainsKey("adunit")) {
-                eventName += GetAdType(Convert.ToString(dic["adunit"]));
+            if(eventName.Contains("AD_") && dic.ContainsKey(AnalyticsDefine.AD_UNIT)) {
+                eventName += GetAdType(Convert.ToString(dic[AnalyticsDefine.AD_UNIT]));
             }
 
             TalkingDataPlugin.TrackEventWithParameters(eventName, eventName, dic);
