@@ -149,7 +149,7 @@ public sealed class AdTool
         });
     }
 
-    public bool ShowBannerDefault(UGUINativeAdUI tempUI, string source)
+    public bool ShowBannerDefault(UGUINativeAdUI nativeUI, string source)
     {
         Log("Banner Show", source);
         if (!IsAdUnlock)
@@ -170,7 +170,7 @@ public sealed class AdTool
             GameUtil.TryCatchAction(() =>
             {
 #if !UNITY_EDITOR
-                SimpleSingleton<AdManager.Banner>.GetSingleton().Show(tempUI, source, () => { }, null);
+                SimpleSingleton<AdManager.Banner>.GetSingleton().Show(nativeUI, source, () => { }, null);
 #endif
             });
             ret = true;

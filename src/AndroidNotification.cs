@@ -14,7 +14,7 @@ public class AndroidNotification : INotification, IDisposable
         Debug.Log("AndroidNotification:id:" + id + ",name:" + name + ",title:" + title + ",content:" + content + ",time:" + triggerTime);
     }
 
-    public void Unregister(int i)
+    public void Unregister(int id)
     {
     }
 

@@ -7,13 +7,13 @@ public static class MonkeyTools {
     /// false the decimals are rounded away.
     /// </summary>
     public static string GetMoneyString(int totalCash, bool hasFloat = true) {
-        float num;
+        float yuan;
         if (hasFloat){
-            num = totalCash / 100f;
-            return num.ToString(totalCash < 100 ? LocalizationManager.GetText(88030, "0.00元")  : LocalizationManager.GetText(88031, ".00元") );
+            yuan = totalCash / 100f;
+            return yuan.ToString(totalCash < 100 ? LocalizationManager.GetText(88030, "0.00元")  : LocalizationManager.GetText(88031, ".00元") );
         }else{
-            num = totalCash / 100f;
-            return num.ToString(LocalizationManager.GetText(88027, "0元"));
+            yuan = totalCash / 100f;
+            return yuan.ToString(LocalizationManager.GetText(88027, "0元"));
         }
     }
 }
