@@ -8,12 +8,11 @@ public class AESEncryption {
     /// UTF-8; other sizes throw when Key or IV is set.
     /// </summary>
     public static string AESEncrypt(string text, byte[] password, string iv) {
-        byte[] key1 = password;
-        byte[] key2 = Encoding.UTF8.GetBytes(iv);
+        byte[] ivBytes = Encoding.UTF8.GetBytes(iv);
         byte[] textData = Encoding.UTF8.GetBytes(text);
         RijndaelManaged aes = new RijndaelManaged();
-        aes.Key = key1;
-        aes.IV = key2;
+        aes.Key = password;
+        aes.IV = ivBytes;
         aes.Mode = CipherMode.CBC;
         aes.Padding = PaddingMode.PKCS7;
         byte[] bytes = aes.CreateEncryptor().TransformFinalBlock(textData, 0, textData.Length);
@@ -26,12 +25,11 @@ public class AESEncryption {
     /// rather than returning null.
     /// </summary>
     public static string AESDecrypt(string text, byte[] password, string iv) {
-        byte[] key1 = password;
-        byte[] key2 = Encoding.UTF8.GetBytes(iv);
+        byte[] ivBytes = Encoding.UTF8.GetBytes(iv);
         byte[] input = Convert.FromBase64String(text);
         RijndaelManaged aes = new RijndaelManaged();
-        aes.Key = key1;
-        aes.IV = key2;
+        aes.Key = password;
+        aes.IV = ivBytes;
         aes.Mode = CipherMode.CBC;
         aes.Padding = PaddingMode.PKCS7;
         byte[] bytes = aes.CreateDecryptor().TransformFinalBlock(input, 0, input.Length);
