@@ -27,7 +27,6 @@ public class RemoteHelper : SimpleSingleton<RemoteHelper>
         //设置请求超时时间，默认的10秒无响应算作超时
         remoteConfigRequest.timeout = 10;
 
-        float timeCount = Time.time;
         var async = remoteConfigRequest.SendWebRequest();
         yield return async;
         // On error none of the steps below run: RemoteConfig stays uninitialised and the SDK and
