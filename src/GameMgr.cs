@@ -299,7 +299,7 @@ public class GameMgr : Singleton<GameMgr>
         // start.
         if (GameData.CheckVit(true))
         {
-            GameData.Instance.AddVit(-1, sourceStr);
+            GameData.Instance.AddVit(-LocalGlobalSetting.GAME_CONSUME_VIT, sourceStr);
         }
         else
         {
@@ -324,7 +324,7 @@ public class GameMgr : Singleton<GameMgr>
         // values are not updated.
         if (GameData.CheckVit(true))
         {
-            GameData.Instance.AddVit(-1, sourceStr);
+            GameData.Instance.AddVit(-LocalGlobalSetting.GAME_CONSUME_VIT, sourceStr);
         }
         else
         {
@@ -433,9 +433,9 @@ public class GameMgr : Singleton<GameMgr>
             GameData.HasFinishTutorial = true;
             //完成游戏后加体力
             // 给体力上限设置1个阈值, 避免线上bug
-            if (GameData.Vit < 5)
+            if (GameData.Vit < LocalGlobalSetting.MAC_VIT)
             {
-                GameData.Instance.AddVit(1, sourceStr);
+                GameData.Instance.AddVit(LocalGlobalSetting.GAME_WIN_ADD_VIT, sourceStr);
             }
             GameData.Instance.CompleteGameGuide(GameType.QUICKSPOT);
         }

@@ -97,7 +97,7 @@ public class LevelCompleteView : UI.AnimateView
     protected override void OnEnterAnimateEnd(UI.BaseContext context)
     {
         // Five coins are awarded once the enter animation finishes, for wins and timeouts alike.
-        Singleton<GameData>.Instance.AddCoin(5, "GameFinish", true, VideoADButton.DEFAULT_DELAY_TIME);
+        Singleton<GameData>.Instance.AddCoin(LocalGlobalSetting.GAME_COMPLETE_ADD_COIN, "GameFinish", true, VideoADButton.DEFAULT_DELAY_TIME);
         // Red-packet UI and stage reporting run 0.1 seconds later on the main thread.
         Loom.QueueOnMainThread(()=> 
         {

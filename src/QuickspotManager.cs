@@ -85,7 +85,7 @@ public class QuickspotManager : Singleton<QuickspotManager>,IGameMgr,IGameConfig
 
     public void ResurgenceGame()
     {
-        SingleSceneMonoSingleton<Games.Quickspot.QuickspotGameController>.Instance.ResurgenceGame(60);
+        SingleSceneMonoSingleton<Games.Quickspot.QuickspotGameController>.Instance.ResurgenceGame(LocalGlobalSetting.GAME_RESURGENCE_ADD_TIME);
     }
 
     #region 补充关卡
