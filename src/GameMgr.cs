@@ -406,7 +406,7 @@ public class GameMgr : Singleton<GameMgr>
         isGameStart = false;
         var first = false;
         var sourceStr = "GameFinish";
-        var tempBuildDic = (Dictionary<string, object>)AnalyticsTool.inst.GetTempDic();
+        var tempBuildDic = AnalyticsTool.inst.GetTempDic();
         switch (GetGameMode)
         {
             case GameInfo.MODE.Normal:
