@@ -40,16 +40,16 @@ public class GameView : AnimateView
 
     private void OnGamePlayTime(HUIEvent uiEvent)
     {
-        bool flag = uiEvent.m_eventParams.bool_param1;
-        int int_param1 = uiEvent.m_eventParams.int_param1;
+        bool isEffect = uiEvent.m_eventParams.bool_param1;
+        int leftTime = uiEvent.m_eventParams.int_param1;
         txtTime.text = GameUtil.Time.GetTimeStrToMMSS(uiEvent.m_eventParams.int_param1);
         // Flashes red when 30 seconds or less remain, or whenever the event sets bool_param1
         // (which also triggers the scale pulse below).
-        if(int_param1<=30||flag)
+        if(leftTime<=30||isEffect)
         {
             // The times-up tip is shown once per drop to 30 seconds; the flag resets only when
             // time goes back above 30, for example after a time bonus.
-            if (int_param1 <= 30 && !isHintedTimesUp)
+            if (leftTime <= 30 && !isHintedTimesUp)
             {
                 TimesUpContext.PushTip();
                 isHintedTimesUp = true;
@@ -65,7 +65,7 @@ public class GameView : AnimateView
             txtTime.color = timeColor;
         }
 
-        if(flag)
+        if(isEffect)
         {
             txtTime.transform.DOScale(Vector3.one*1.2f, 0.3f).OnComplete(() =>
              {
@@ -226,13 +226,11 @@ public class GameView : AnimateView
     {
         // The view pops itself at once; the result work waits 0.5 seconds on the main thread.
         UIPopSelf();
-        enUIEventID enUIEventID = hUIEvent.m_eventID;
-        stUIEventParams m_eventParams = hUIEvent.m_eventParams;
         // The event data is copied into a new event before the delayed callback runs.
         HUIEvent _event = new HUIEvent
         {
-            m_eventID = enUIEventID,
-            m_eventParams = m_eventParams
+            m_eventID = hUIEvent.m_eventID,
+            m_eventParams = hUIEvent.m_eventParams
         };
         Loom.QueueOnMainThread(delegate {
             // bool_param2 marks a timeout; only a win goes through the level-complete ad call
