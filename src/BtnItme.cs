@@ -41,13 +41,12 @@ public class BtnItme : MonoBehaviour, System.IDisposable
         click.gameObject.SetActive(false);
         anim.enabled = false;
         gameObject.SetActive(true);
-        Vector3 rotVec;
         // The counter-rotation keeps the guide, hand and click images upright however the button
         // is rotated.
-        Vector3 axz= new Vector3(0,0,-transform.localEulerAngles.z);
-        guide.transform.localEulerAngles = rotVec= axz;
-        hand.transform.localEulerAngles =axz;
-        click.transform.localEulerAngles = rotVec;
+        Vector3 counterRotation= new Vector3(0,0,-transform.localEulerAngles.z);
+        guide.transform.localEulerAngles = counterRotation;
+        hand.transform.localEulerAngles =counterRotation;
+        click.transform.localEulerAngles = counterRotation;
     }
     public void ShowClickEffect(bool isFlyEff,Vector2 pos)
     {
