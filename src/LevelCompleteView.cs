@@ -123,15 +123,11 @@ public class LevelCompleteView : UI.AnimateView
     {
         switchBtns(true);
         IConfigWorld world = Singleton<GameMgr>.Instance.GetCurWorld;
-        int num = ConfigExtend.LevelCount(world);
-        Debug.LogFormat("SectionId: {0} , LevelId: {1} , count: {2} , config.uId:{3}", context.WorldId, context.LevelIndex, num, world.uId);
+        int levelCount = ConfigExtend.LevelCount(world);
+        Debug.LogFormat("SectionId: {0} , LevelId: {1} , count: {2} , config.uId:{3}", context.WorldId, context.LevelIndex, levelCount, world.uId);
         failedGo.SetActive(context.isTimeout);
         succeedGo.SetActive(!context.isTimeout);
         txtLevelName.text =context.title;
-        _ = (float)(context.LevelIndex + 1) / (float)num;
-        int levelIndex = context.LevelIndex;
-        int num2 = ConfigExtend.LevelCount(world) - 1;
-        _ = context.CompletedNewLevel;
     }
 
     private void OnAdContinueGame()
