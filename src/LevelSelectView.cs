@@ -76,64 +76,63 @@ public class LevelSelectView : UI.AnimateView
        
         // Progress is the index of the current level: lower indices are done, equal is current,
         // higher are locked.
-        int num = Singleton<GameMgr>.Instance.GetProgress();
+        int progress = Singleton<GameMgr>.Instance.GetProgress();
         int length = levelConfigs.Length;
-        int _id = 0;
+        int currentIndex = 0;
         for (int i = 0; i < length; i++)
         {
             IConfigLevel config = levelConfigs[i];
-            GameObject gameObject = Instantiate(levelPrefab);
-            gameObject.name = config.uId.ToString();
-            gameObject.transform.SetParent(this.group.transform);
-            gameObject.transform.localScale = Vector3.one;
-            gameObject.transform.localPosition = Vector3.zero;
-            gameObject.transform.Find("img_bg/Text").GetComponent<Text>().text = (i + 1) + "";
-            Button component = gameObject.GetComponent<Button>();
-            Transform transform1 = gameObject.transform.Find("img_bg");
-            Transform transform2 = gameObject.transform.Find("img_unlock");
-            bool itemLock;
+            GameObject cell = Instantiate(levelPrefab);
+            cell.name = config.uId.ToString();
+            cell.transform.SetParent(this.group.transform);
+            cell.transform.localScale = Vector3.one;
+            cell.transform.localPosition = Vector3.zero;
+            cell.transform.Find("img_bg/Text").GetComponent<Text>().text = (i + 1) + "";
+            Button button = cell.GetComponent<Button>();
+            Transform imgBg = cell.transform.Find("img_bg");
+            Transform imgUnlock = cell.transform.Find("img_unlock");
+            bool isPlayable;
 
-            // itemLock true shows img_bg (playable) and hides img_unlock; the name reads the other
-            // way round.
-            if (i < num)
+            // A playable cell (done or current) shows img_bg; a locked one shows img_unlock.
+            if (i < progress)
             {
-                itemLock = true;
+                isPlayable = true;
             }
-            else if (i == num)
+            else if (i == progress)
             {
-                itemLock = true;
-                _id = i;
+                isPlayable = true;
+                currentIndex = i;
                 // The current level has no star yet.
-                gameObject.transform.Find("img_bg/img_star").gameObject.SetActive(false);
+                cell.transform.Find("img_bg/img_star").gameObject.SetActive(false);
             }
             else
             {
-                itemLock = false;
+                isPlayable = false;
             }
 
-            transform1.gameObject.SetActive(itemLock);
-            transform2.gameObject.SetActive(!itemLock);
+            imgBg.gameObject.SetActive(isPlayable);
+            imgUnlock.gameObject.SetActive(!isPlayable);
             // Captured per loop so each click handler keeps its own index.
             int itemIndex = i;
-            component.onClick.AddListener(delegate ()
+            button.onClick.AddListener(delegate ()
             {
                 // When offline, the click is retried from the network error dialog.
                 if (!GameUtil.IsNetworkReachability())
                 {
                     Singleton<UI.ContextManager>.Instance.Push(new NetworkErrorContext(delegate
                     {
-                        onItemClick(itemIndex, num);
+                        onItemClick(itemIndex, progress);
                     }, null));
                     return;
                 }
-                onItemClick(itemIndex, num);
+                onItemClick(itemIndex, progress);
             });
         }
 
         // Scrolls so the row of the current level is in view. For example, with 4 columns, 20
         // levels and current 8: 1 - 8/4/5 + 1/5 = 0.8.
         int rows = Mathf.CeilToInt((float)length / group.constraintCount);
-        scrollRect.verticalNormalizedPosition = 1f - (float)_id / (float)group.constraintCount / rows + 1.0f / rows;
+        scrollRect.verticalNormalizedPosition = 1f - (float)currentIndex / (float)group.constraintCount / rows + 1.0f / rows;
 
         AudioManager.PlayOneShot(eAudioId.audio_Slide);
     }
@@ -149,10 +148,10 @@ public class LevelSelectView : UI.AnimateView
                 {
                     GameObject obj = mCaches[i];
                     obj.transform.Find("lock").gameObject.SetActive(false);
-                    Button button4 = obj.GetComponent<Button>();
+                    Button button = obj.GetComponent<Button>();
                     if (i <= progress)
                     {
-                        button4.colors = _origincb;
+                        button.colors = _origincb;
                     }
                 }
             }
