@@ -197,11 +197,11 @@ public class WorldSelectView : AnimateView
     private ItemState GetState(IConfigWorld item, bool unlockByLogic = false)
     {
         var status = ItemState.Lock;
-        var isUnlock = GameData.Instance.IsWorldLock(GameMgr.Instance.gameType, item.uId, unlockByLogic);
+        var isLock = GameData.Instance.IsWorldLock(GameMgr.Instance.gameType, item.uId, unlockByLogic);
         var progress = GameMgr.Instance.GetProgress(item.uId);
         if (item.needUnlock)
         {
-            if (!isUnlock)
+            if (!isLock)
             {
                 status = ItemState.Current;
             }
@@ -234,8 +234,8 @@ public class WorldSelectView : AnimateView
     {
         GameMgr.GetCurConfig.Worlds.ForEach(m =>
         {
-            var object2 = caches.Find(j => j.name == m.uId.ToString());
-            RefreshItem(m, object2);
+            var section = caches.Find(j => j.name == m.uId.ToString());
+            RefreshItem(m, section);
         });
     }
 
