@@ -608,13 +608,13 @@ namespace Games.Quickspot
             Singleton<GameMgr>.Instance.ReInputRecord();
             MonoSingletionBase<AudioManager>.Instance.Play(eAudioId.click_err, false, true);
 
-            Vector2 screenPosition;
+            Vector2 localPosition;
             // Converts the screen tap into canvas-local space so the error marker appears under
             // the finger.
             RectTransformUtility.ScreenPointToLocalPointInRectangle(
                 canvas.transform as RectTransform, position,
-                canvas.worldCamera, out screenPosition);
-            clickErrObj.localPosition = screenPosition;
+                canvas.worldCamera, out localPosition);
+            clickErrObj.localPosition = localPosition;
             clickErrObj.gameObject.SetActive(true);
             ShowClickErrorEffect(() => { });
             //时间减少
@@ -627,7 +627,6 @@ namespace Games.Quickspot
         /// </summary>
         public void OnClick(int index, BtnItme clickBtn)
         {
-            int itemIndex = index;
             Debug.LogFormat("KKKKKKK   {0} {1}",index,clickBtn);
 
             //改变玩家输入点击时间为当前时间
@@ -636,7 +635,7 @@ namespace Games.Quickspot
             {
                 return;
             }
-            var status = Get(itemIndex);
+            var status = Get(index);
             if(status == ItemStatus.Click)
             {
                 return;
@@ -649,7 +648,7 @@ namespace Games.Quickspot
                 SetGuideMask(false);
             }
 
-            Set(itemIndex, ItemStatus.Click);
+            Set(index, ItemStatus.Click);
 
 
             var item1Btn = item1.Get(index); 
@@ -660,7 +659,7 @@ namespace Games.Quickspot
 
             //是否完成
             bool isGameOver = CheckComplete();
-            MonoSingletionBase<RedPacketManager>.Instance.OnSpotItemClickItem(itemIndex, Singleton<GameMgr>.Instance.GetCurLevelTo<GameConfigLevel>().successCnt);
+            MonoSingletionBase<RedPacketManager>.Instance.OnSpotItemClickItem(index, Singleton<GameMgr>.Instance.GetCurLevelTo<GameConfigLevel>().successCnt);
             //特效播放完毕之后再闪烁
             var preClickIndex = clickIndex;
             ShowClickEffect(
@@ -769,7 +768,7 @@ namespace Games.Quickspot
                         }
                         pathVecList.Add(p);
                     }
-                    clickEffect.transform.DOPath(pathVecList.ToArray(), moveTime * 1f, PathType.Linear, PathMode.Full3D, 10).OnComplete(
+                    clickEffect.transform.DOPath(pathVecList.ToArray(), moveTime, PathType.Linear, PathMode.Full3D, 10).OnComplete(
                         () =>
                         {
 
