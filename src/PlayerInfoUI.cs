@@ -116,7 +116,7 @@ public class PlayerInfoUI: MonoBehaviour, UI.AnimateView.IAnim
         PlayExit();
     }
 
-    public void PlayFlyVit(int p1, int p2, System.Action callback = null)
+    public void PlayFlyVit(int fromValue, int toValue, System.Action callback = null)
     {
         CheckPoint();
 
@@ -126,7 +126,7 @@ public class PlayerInfoUI: MonoBehaviour, UI.AnimateView.IAnim
         vitEndFlyPoint.position, null, () => 
         {
             ShowReachAnim(0.2f,vitIconImg.transform);
-            vitTxt.DoIntValueTween(p1, p2, 0.2f);
+            vitTxt.DoIntValueTween(fromValue, toValue, 0.2f);
             callback?.Invoke();
         });
     }
@@ -136,7 +136,7 @@ public class PlayerInfoUI: MonoBehaviour, UI.AnimateView.IAnim
 
     }
 
-    public void PlayFlyCoin(int p1, int p2, System.Action callback = null)
+    public void PlayFlyCoin(int fromValue, int toValue, System.Action callback = null)
     {
 
     }
