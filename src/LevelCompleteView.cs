@@ -97,7 +97,7 @@ public class LevelCompleteView : UI.AnimateView
     protected override void OnEnterAnimateEnd(UI.BaseContext context)
     {
         // Five coins are awarded once the enter animation finishes, for wins and timeouts alike.
-        Singleton<GameData>.Instance.AddCoin(5, "GameFinish", true, VideoADButton.DEFAULT_DELAY_TIME);
+        Singleton<GameData>.Instance.AddCoin(LocalGlobalSetting.GAME_COMPLETE_ADD_COIN, "GameFinish", true, VideoADButton.DEFAULT_DELAY_TIME);
         // Red-packet UI and stage reporting run 0.1 seconds later on the main thread.
         Loom.QueueOnMainThread(()=> 
         {
@@ -123,15 +123,11 @@ public class LevelCompleteView : UI.AnimateView
     {
         switchBtns(true);
         IConfigWorld world = Singleton<GameMgr>.Instance.GetCurWorld;
-        int num = ConfigExtend.LevelCount(world);
-        Debug.LogFormat("SectionId: {0} , LevelId: {1} , count: {2} , config.uId:{3}", context.WorldId, context.LevelIndex, num, world.uId);
+        int levelCount = ConfigExtend.LevelCount(world);
+        Debug.LogFormat("SectionId: {0} , LevelId: {1} , count: {2} , config.uId:{3}", context.WorldId, context.LevelIndex, levelCount, world.uId);
         failedGo.SetActive(context.isTimeout);
         succeedGo.SetActive(!context.isTimeout);
         txtLevelName.text =context.title;
-        _ = (float)(context.LevelIndex + 1) / (float)num;
-        int levelIndex = context.LevelIndex;
-        int num2 = ConfigExtend.LevelCount(world) - 1;
-        _ = context.CompletedNewLevel;
     }
 
     private void OnAdContinueGame()
