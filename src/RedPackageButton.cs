@@ -61,7 +61,7 @@ public class RedPackageButton : MonoBehaviour, IAnim
     }
     void OnClick()
     {
-        MonoSingletionBase<RedPacketManager>.Instance.OnRedPacketClick("button", isCanOpen);
+        MonoSingletionBase<RedPacketManager>.Instance.OnRedPacketClick(RedPacketManager.RP_SOURCE_BUTTON, isCanOpen);
     }
 
     public void SetText(string context)

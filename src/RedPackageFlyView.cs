@@ -104,7 +104,7 @@ public class RedPackageFlyView : BaseView
         DOTween.Kill(rootObj.transform);
         DOTween.Kill(this);
         UIPopSelf();
-        MonoSingletionBase<RedPacketManager>.Instance.OnRedPacketClick("fly", true);
+        MonoSingletionBase<RedPacketManager>.Instance.OnRedPacketClick(RedPacketManager.RP_SOURCE_FLY, true);
         // Listeners are removed so that a second tap cannot open the packet again.
         openButton.onClick.RemoveAllListeners();
     }
