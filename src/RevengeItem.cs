@@ -31,7 +31,7 @@ public class RevengeItem : MonoBehaviour {
         txtTime.text = GameUtil.Time.GetDateTimeByTimeStamp(info.time, true).ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss");
         // type 2 means this row is already a revenge, so the button is replaced by the stored
         // result text.
-        btnBattle.interactable = info.type != 2;
+        btnBattle.interactable = info.type != BattleDefine.TYPE_FIGHT_BACK;
         btnBattle.gameObject.SetActive(btnBattle.interactable);
         txtBtnBattle.enabled = !btnBattle.interactable;
         txtBtnBattle.text = info.backResult == 1 ? LocalizationManager.GetText(88029, "已抢回") : LocalizationManager.GetText(88025, "抢夺失败");
