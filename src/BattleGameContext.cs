@@ -13,9 +13,9 @@ public class BattleGameContext : BattleBaseContext {
         this.netInfo = netInfo;
     }
 
-    public BattleGameContext(HistoryUserInfo netInfo) :
+    public BattleGameContext(HistoryUserInfo recordInfo) :
         base(UIType.BattleGameView) {
-        this.recordInfo = netInfo;
+        this.recordInfo = recordInfo;
     }
 
     /// <summary>
@@ -31,8 +31,8 @@ public class BattleGameContext : BattleBaseContext {
     /// Same as the battle overload but flagged true for revenge, matching the recordInfo != null
     /// check in SendResult.
     /// </summary>
-    public static void Push(HistoryUserInfo netInfo) {
+    public static void Push(HistoryUserInfo recordInfo) {
         MonoBehaviourSingleton<BattleManager>.GetSingleton().SendBattleStatus(true, -1);
-        ContextManager.PushContext(new BattleGameContext(netInfo), true);
+        ContextManager.PushContext(new BattleGameContext(recordInfo), true);
     }
 }
