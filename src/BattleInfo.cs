@@ -16,7 +16,6 @@ public class BattleInfo
     public void SaveData()
     {
         lastSaveTime = GameUtil.Time.GetTimeStampByDateTime(System.DateTime.Now);
-        LitJson.JsonMapper.ToJson(this);
         PlayerPrefs.SetString("KEY_MONKEYBATTLEINFO", LitJson.JsonMapper.ToJson(this));
         PlayerPrefs.Save();
     }

@@ -152,7 +152,7 @@ public class BattleManager : MonoBehaviourSingleton<BattleManager>
         if (string.IsNullOrEmpty(UserSetting.Token))
             return;
         lastHeartSendTime = UnityEngine.Time.realtimeSinceStartup;
-        MonkeySDK.inst.SendHttpPost<BasePostInfo>(global::ThirdInnerSdk.OPERATION.BATTLE_HEART, CreateBasePost());
+        MonkeySDK.inst.SendHttpPost<BasePostInfo>(OPERATION.BATTLE_HEART, CreateBasePost());
         SetNextHeartTime();
     }
 
