@@ -122,7 +122,6 @@ public class RedPacketManager : MonoSingleton<RedPacketManager>
         {
             Debug.Log("RedPacketManager::TryShowRedPacket IsRedPacketWorking() = false");
 
-            Dictionary<string, object> values = new Dictionary<string, object>();
             AnalyticsTool.inst.EventBuild("rp_error", "Code", ErrorCodeDefine.NOT_WORKING.ToString());
 
             return false;
@@ -133,8 +132,6 @@ public class RedPacketManager : MonoSingleton<RedPacketManager>
             {
                 MonoSingletionBase<TipsManager>.Instance.Add(LocalizationManager.GetText(88016, "账号初始化中，请稍后"), 2);
             }
-            Dictionary<string, object> values = new Dictionary<string, object>();
-            values.Add("Code", ErrorCodeDefine.NOT_LOGIN);
             AnalyticsTool.inst.EventBuild("rp_error", "Code", ErrorCodeDefine.NOT_LOGIN.ToString());
 
             Debug.Log("RedPacketManager::TryShowRedPacket isLogin = false");
