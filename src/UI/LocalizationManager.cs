@@ -53,24 +53,24 @@ namespace UI {
         private static void LoadLanguage(string language, System.Collections.Generic.Dictionary<int, string> targetDictionary) {
             // Reads every text asset under Resources/Localization/<language>, so all files in that
             // folder share one id space.
-            TextAsset[] array = Resources.LoadAll<TextAsset>("Localization/" + language);
-            for(int i = 0; i < array.Length; i++) {
-                string[] array2 = array[i].text.Split(new string[] { "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
-                for(int j = 0; j < array2.Length; j++) {
+            TextAsset[] textAssets = Resources.LoadAll<TextAsset>("Localization/" + language);
+            for(int i = 0; i < textAssets.Length; i++) {
+                string[] lines = textAssets[i].text.Split(new string[] { "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
+                for(int j = 0; j < lines.Length; j++) {
                     // Splits at the first colon only, so a value may itself contain colons.
-                    int num2 = array2[j].IndexOf(':');
-                    if(num2 > 0) {
-                        string[] array3 = new string[] { array2[j].Substring(0, num2), array2[j].Substring(num2 + 1) };
-                        string key = array3[0];
+                    int colonIndex = lines[j].IndexOf(':');
+                    if(colonIndex > 0) {
+                        string[] keyAndValue = new string[] { lines[j].Substring(0, colonIndex), lines[j].Substring(colonIndex + 1) };
+                        string key = keyAndValue[0];
                         // Example: the line "12: Play\nNow" gives key 12 and the value "Play", a
                         // real newline, then "Now", trimmed. Trim also strips a trailing '\r' left
                         // by CRLF files.
-                        string value = array3[1].Replace("\\n", "\n");
+                        string value = keyAndValue[1].Replace("\\n", "\n");
                         // int.Parse throws on a non-numeric key, and Add throws when the same id
                         // appears twice across this language's files.
                         targetDictionary.Add(int.Parse(key), value.Trim());
                     } else {
-                        Debug.LogError("incorrect string lang = " + language + ", line = " + array2[j]);
+                        Debug.LogError("incorrect string lang = " + language + ", line = " + lines[j]);
                     }
                 }
             }
@@ -85,20 +85,20 @@ namespace UI {
 
         public static string GetText(int instanceId, string defaultText) {
             Init();
-            string arg = defaultText ?? "";
-            // TryGetValue sets arg to null on a miss, so the defaultText placed in arg above does
+            string text = defaultText ?? "";
+            // TryGetValue sets text to null on a miss, so the defaultText placed in text above does
             // not survive a double miss.
-            if(!mCurrentLangDictionary.TryGetValue(instanceId, out arg)) {
-                mDefaultLangDictionary.TryGetValue(instanceId, out arg);
+            if(!mCurrentLangDictionary.TryGetValue(instanceId, out text)) {
+                mDefaultLangDictionary.TryGetValue(instanceId, out text);
             }
-            arg = arg ?? "";
+            text = text ?? "";
             // A double miss or an empty translation such as "12:" both end here: the error is
             // logged and defaultText is returned.
-            if(arg == null || arg.Length < 1) {
+            if(text == null || text.Length < 1) {
                 Debug.LogError("Translation incorrect for instanceId = " + instanceId + ", defaultText = " + defaultText);
-                arg = defaultText;
+                text = defaultText;
             }
-            return arg;
+            return text;
         }
 
         /// <summary>
