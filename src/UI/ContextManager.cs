@@ -50,22 +50,22 @@ namespace UI
                 {
                     //栈里最上层的总是放到ForwardUI
                     var view = Singleton<UIManager>.Instance.GetSingleUI(topContext.ViewType);
-                    var go = view.GetComponent<BaseView>();
-                    go.gameObject.layer = FORWARD_UI_LAYER;
+                    var baseView = view.GetComponent<BaseView>();
+                    baseView.gameObject.layer = FORWARD_UI_LAYER;
                 }
 
                 for (int i = _contextStack.Count - 2; i >= 0; i--)
                 {
                     var context = _contextStack[i];
                     var view = Singleton<UIManager>.Instance.GetSingleUI(context.ViewType);
-                    var go = view.GetComponent<BaseView>();
+                    var baseView = view.GetComponent<BaseView>();
                     if (topContext.ViewType.canvansConfig.cameraType == CameraType.Overlay)
                     {
-                        go.gameObject.layer = OUTUI;
+                        baseView.gameObject.layer = OUTUI;
                     }
                     else
                     {
-                        go.gameObject.layer = FORWARD_UI_LAYER;
+                        baseView.gameObject.layer = FORWARD_UI_LAYER;
                     }
                 }
             }
@@ -81,9 +81,9 @@ namespace UI
             {
                 //相同界面，不进行后台交换处理
                 var curView = Singleton<UIManager>.Instance.GetSingleUI(beforeContext.ViewType, true);
-                var curView2 = curView.GetComponent<BaseView>();
-                curView2.SetContext(beforeContext);
-                curView2.OnEnter(beforeContext);
+                var curBaseView = curView.GetComponent<BaseView>();
+                curBaseView.SetContext(beforeContext);
+                curBaseView.OnEnter(beforeContext);
                 
                 refreshLayer();
                 return;
@@ -94,9 +94,9 @@ namespace UI
             if (_contextStack.Count != 0)
             {
                 var curView = Singleton<UIManager>.Instance.GetSingleUI(beforeContext.ViewType);
-                var curView2 = curView.GetComponent<BaseView>();
-                curView2.SetContext(beforeContext);
-                curView2.OnPause(beforeContext);
+                var curBaseView = curView.GetComponent<BaseView>();
+                curBaseView.SetContext(beforeContext);
+                curBaseView.OnPause(beforeContext);
             }
 
             _contextStack.Add(nextContext);
@@ -104,14 +104,14 @@ namespace UI
             // true makes the UIManager set the new screen's canvas, layer and draw order, and send
             // a cutout update.
             var nextView = Singleton<UIManager>.Instance.GetSingleUI(nextContext.ViewType, true);
-            var nextView2 = nextView.GetComponent<BaseView>();
-            nextView2.SetContext(nextContext);
-            nextView2.OnEnter(nextContext);
+            var nextBaseView = nextView.GetComponent<BaseView>();
+            nextBaseView.SetContext(nextContext);
+            nextBaseView.OnEnter(nextContext);
 
             refreshLayer();
         }
 
-        private BaseContext GetUIType(UIType uIType)
+        private BaseContext FindContext(UIType uIType)
         {
             return _contextStack.Find(s => s.ViewType == uIType);
         }
@@ -123,7 +123,7 @@ namespace UI
             {
                 // Removes the first context of this type, even if it is not on top; the old top
                 // screen is resumed only if it became the top.
-                var popContext = GetUIType(uIType);
+                var popContext = FindContext(uIType);
                 if (popContext != null)
                 {
                     popPreContext = popContext;
@@ -132,10 +132,10 @@ namespace UI
                     _contextStack.Remove(popContext);
                     var view = Singleton<UIManager>.Instance.GetSingleUI(popContext.ViewType);
 
-                    var go = view.GetComponent<BaseView>();
-                    go.SetContext(popContext);
-                    go.OnExit(popContext);
-                    popView = go;
+                    var baseView = view.GetComponent<BaseView>();
+                    baseView.SetContext(popContext);
+                    baseView.OnExit(popContext);
+                    popView = baseView;
                 }
             }
 
@@ -143,15 +143,15 @@ namespace UI
             {
                 var lastContext = PeekOrNull();
                 var view = Singleton<UIManager>.Instance.GetSingleUI(lastContext.ViewType);
-                var go = view.GetComponent<BaseView>();
-                go.SetContext(lastContext);
+                var baseView = view.GetComponent<BaseView>();
+                baseView.SetContext(lastContext);
                 if (needResume)
                 {
                     // Resumes whatever is now on top, even when the popped screen was not the top.
-                    go.OnResume(lastContext);
+                    baseView.OnResume(lastContext);
                     if (lastContext.ViewType.canvansConfig.cameraType == CameraType.Overlay)
                     {
-                        go.gameObject.layer = FORWARD_UI_LAYER;
+                        baseView.gameObject.layer = FORWARD_UI_LAYER;
                     }
                 }
 
@@ -275,10 +275,10 @@ namespace UI
         public static bool HasRedPacketContext()
         {
             // Reads the singleton's private list from a static method, scanning from the bottom.
-            var _contextStack = Singleton<ContextManager>.Instance._contextStack;
-            for (int i = 0; i < _contextStack.Count; i++)
+            var contextStack = Singleton<ContextManager>.Instance._contextStack;
+            for (int i = 0; i < contextStack.Count; i++)
             {
-                BaseContext context = _contextStack[i];
+                BaseContext context = contextStack[i];
                 // Battle contexts count too; the fly context alone does not.
                 if ((context is RedBaseContext && !(context is RedPackageFlyContext)) || context is BattleBaseContext)
                 {
