@@ -220,15 +220,15 @@ namespace UI
         private void InitButtonAudio(GameObject rootObj)
         {
             //增加音效
-            var ets = rootObj.transform.GetComponentsInChildren<Button>(true);
-            foreach (var et in ets)
+            var buttons = rootObj.transform.GetComponentsInChildren<Button>(true);
+            foreach (var button in buttons)
             {
-                if (et.GetComponent<ButtonAudioIgnore>() != null)
+                if (button.GetComponent<ButtonAudioIgnore>() != null)
                     continue;
 
                 // Adds one ButtonAudio per button unless ButtonAudioIgnore is on it; adding is
                 // skipped if one already exists.
-                var ba = et.transform.GetOrAddComponent<ButtonAudio>();
+                button.transform.GetOrAddComponent<ButtonAudio>();
             }
         }
 
@@ -270,10 +270,10 @@ namespace UI
         private int GetLastLayerIndex()
         {
             //最上面一级是alwayshigh已经是最上方,和他比较即可
-            var context = GetActiveView().FindLast((s) => s.gameObject.activeSelf);
-            if (context)
+            var canvas = GetActiveView().FindLast((s) => s.gameObject.activeSelf);
+            if (canvas)
             {
-                int sortOrder = context.transform.GetOrAddComponent<Canvas>().sortingOrder;
+                int sortOrder = canvas.transform.GetOrAddComponent<Canvas>().sortingOrder;
                 // Zero or a negative order is treated as 100.
                 if (sortOrder <= 0) sortOrder = 100;
 
