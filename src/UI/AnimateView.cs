@@ -131,7 +131,7 @@ namespace UI
         {
             // Context is set before base.OnEnter so the ad and the end callback see this screen's
             // context.
-            og = context;
+            currentContext = context;
             base.OnEnter(context);
             PlayFlyInAudioDelay();
             SetAnimatorState(context, "OnEnter");
@@ -163,7 +163,7 @@ namespace UI
         public override void OnResume(BaseContext context)
         {
             base.OnResume(context);
-            og = context;
+            currentContext = context;
             SetAnimatorState(context, "OnResume");
         }
 
@@ -194,7 +194,7 @@ namespace UI
                 _animator.Update(0);
             }
 
-            System.Action s = () =>
+            System.Action onStateEnd = () =>
             {
                 switch (stateName)
                 {
@@ -219,11 +219,11 @@ namespace UI
             // With no clip, or a zero-length clip, the callback runs at once in this call.
             if (delay > 0)
             {
-                animatorTimer = Timer.Register(delay, () => { s(); });
+                animatorTimer = Timer.Register(delay, onStateEnd);
             }
             else
             {
-                s();
+                onStateEnd();
             }
         }
 

@@ -30,7 +30,7 @@ namespace UI
         public NativeAdType nativeAdType;
         public UGUINativeAdUI nativeAdUI;
         public Transform adParent;
-        protected BaseContext og;
+        protected BaseContext currentContext;
 
         [HideInInspector] public CutoutSafeArea safeArea;
 
@@ -49,12 +49,12 @@ namespace UI
 
         public void SetContext(BaseContext context)
         {
-            og = context;
+            currentContext = context;
         }
 
         /// <summary>
-        /// The mask and close buttons both pop this screen with resume; og must be set first or
-        /// UIPopSelf throws.
+        /// The mask and close buttons both pop this screen with resume; currentContext must be set
+        /// first or UIPopSelf throws.
         /// </summary>
         protected virtual void OnInit()
         {
@@ -118,10 +118,10 @@ namespace UI
         /// </summary>
         protected GameObject Instantiate(GameObject go)
         {
-            var n = Object.Instantiate<GameObject>(go);
-            mCaches.Add(n);
-            n.transform.localPosition = Vector3.zero;
-            return n;
+            var copy = Object.Instantiate<GameObject>(go);
+            mCaches.Add(copy);
+            copy.transform.localPosition = Vector3.zero;
+            return copy;
         }
 
         protected void SetActive(bool active)
@@ -143,9 +143,9 @@ namespace UI
 
         public virtual void UIPopSelf(bool needResume = true)
         {
-            // og is the context given by SetContext; needResume false leaves the new top screen
-            // without OnResume.
-            Singleton<ContextManager>.Instance.Pop(og.ViewType, needResume);
+            // currentContext is the context given by SetContext; needResume false leaves the new
+            // top screen without OnResume.
+            Singleton<ContextManager>.Instance.Pop(currentContext.ViewType, needResume);
         }
 
         public virtual void UIPopSelf()
