@@ -50,10 +50,10 @@ namespace UI {
                     }
                 } else if(spriteName.EndsWith("_en")) {
                     // For other languages, "btn_play_en" loads LocalizedImages/btn_play.
-                    Sprite sprite1 = Resources.Load<Sprite>(PATH + "/" + spriteName.Substring(0, spriteName.Length - "_en".Length));
+                    Sprite sprite = Resources.Load<Sprite>(PATH + "/" + spriteName.Substring(0, spriteName.Length - "_en".Length));
                     Image.Type type = image.type;
-                    if(null != sprite1) {
-                        image.sprite = sprite1;
+                    if(null != sprite) {
+                        image.sprite = sprite;
                         image.type = type;
                     } else {
                         Debug.LogError("Leak resource! 2 name = " + spriteName);
