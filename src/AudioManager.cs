@@ -8,7 +8,7 @@ public class AudioManager : MonoSingleton<AudioManager>
     /// Clips are cached by the enum's integer value; a failed load caches null, so a missing clip
     /// is retried on the next Play.
     /// </summary>
-    Dictionary<int, AudioClip> dictionary = new Dictionary<int, AudioClip>();
+    Dictionary<int, AudioClip> clipCache = new Dictionary<int, AudioClip>();
     /// <summary>
     /// Per-clip volume overrides keyed by the enum's integer value; clips without an entry play at
     /// MAX_MUSIC_VOL.
@@ -97,7 +97,7 @@ public class AudioManager : MonoSingleton<AudioManager>
         int key = (int)eAudioId;
         // A cache hit on a stored null clip falls through to another Resources.Load, so a missing
         // asset logs its error on every call.
-        var clip = dictionary.TryGet(key);
+        var clip = clipCache.TryGet(key);
         if (clip == null)
         {
             string name = GetAudioPath(eAudioId);
@@ -106,7 +106,7 @@ public class AudioManager : MonoSingleton<AudioManager>
             {
                 Debug.LogError("load audioclip failured:" + name);
             }
-            dictionary.TryAdd((int)eAudioId, clip);
+            clipCache.TryAdd(key, clip);
         }
         if (clip == null)
         {
@@ -124,7 +124,7 @@ public class AudioManager : MonoSingleton<AudioManager>
             // sources stay until Stop is called.
             Destroy(go, clip.length + 2);
         }
-        float vol = volumesCtl.TryGet((int)eAudioId, MAX_MUSIC_VOL);
+        float vol = volumesCtl.TryGet(key, MAX_MUSIC_VOL);
         source.loop = isLoop;
         source.volume = vol;
         source.clip = clip;
