@@ -1,4 +1,3 @@
-using FenveTor;
 using System.Collections.Generic;
 using UnityEngine;
 

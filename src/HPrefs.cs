@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Newtonsoft.Json;
 
 public sealed class HPrefs
 {
@@ -76,7 +77,7 @@ public sealed class HPrefs
         {
             // Any other type is stored as a JSON string; GetValue reads it back by deserializing
             // the same key.
-            PlayerPrefs.SetString(key, FenveTor.JsonHelper.SerializeObject(value));
+            PlayerPrefs.SetString(key, JsonConvert.SerializeObject(value));
         }
         else
         {
@@ -117,7 +118,7 @@ public sealed class HPrefs
             {
                 return default(T);
             }
-            return FenveTor.JsonHelper.DeserializeObject<T>(PlayerPrefs.GetString(key, string.Empty));
+            return JsonConvert.DeserializeObject<T>(PlayerPrefs.GetString(key, string.Empty));
         }
         return default(T);
     }

@@ -5,7 +5,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UI;
-using FenveTor;
+using Newtonsoft.Json;
 
 namespace UI
 {
@@ -22,7 +22,7 @@ namespace UI
             {
                 _language = value;
                 var textAsset = Resources.Load<TextAsset>(_language);
-                _languageNode = JsonHelper.DeserializeObject<Dictionary<string, string>>(textAsset.text);
+                _languageNode = JsonConvert.DeserializeObject<Dictionary<string, string>>(textAsset.text);
             }
         }
 
