@@ -259,7 +259,7 @@ public class GameData : Singleton<GameData>
     {
         // At or above the cap, the clock is only reset so no refill builds up while the player is
         // full.
-        if (Vit >= 5)
+        if (Vit >= LocalGlobalSetting.MAC_VIT)
         {
             ResetVitTime();
         }
@@ -267,11 +267,11 @@ public class GameData : Singleton<GameData>
         {
             // Whole minutes since the last reset; the partial minute is lost, because AddVit
             // resets the clock.
-            int rs = (int)((GameUtil.Time.GetTimeStampByUtcNow() - Prefs.lastRecoverVitTime) / 60);
-            rs = UnityEngine.Mathf.Clamp(rs, 0, 5);
-            if(Vit + rs >= 5)
+            int rs = (int)((GameUtil.Time.GetTimeStampByUtcNow() - Prefs.lastRecoverVitTime) / LocalGlobalSetting.VIT_RECOVER_TIME);
+            rs = UnityEngine.Mathf.Clamp(rs, 0, LocalGlobalSetting.MAC_VIT);
+            if(Vit + rs >= LocalGlobalSetting.MAC_VIT)
             {
-                rs = 5 - Vit;
+                rs = LocalGlobalSetting.MAC_VIT - Vit;
             }    
             if (rs > 0)
             {
@@ -287,7 +287,7 @@ public class GameData : Singleton<GameData>
 
     public string GetRecoverVitTime()
     {
-        if (Vit >= 5)
+        if (Vit >= LocalGlobalSetting.MAC_VIT)
             return GameUtil.Time.GetTimeStr(0);
         // The time left until the next point, one per 60 seconds since the last reset.
         return GameUtil.Time.GetTimeStr(60 - (int)((GameUtil.Time.GetTimeStampByUtcNow() - Prefs.lastRecoverVitTime) % 60));
@@ -413,9 +413,9 @@ public class GameData : Singleton<GameData>
         switch(prefsInfo.version)
         {
             case 0:
-                prefsInfo.user.vit = 5;
+                prefsInfo.user.vit = LocalGlobalSetting.INIT_VIT;
                 prefsInfo.user.star = 0;
-                prefsInfo.user.coin = 50;
+                prefsInfo.user.coin = LocalGlobalSetting.INIT_COIN;
                 ResetVitTime();
                 break;
             case 1:
