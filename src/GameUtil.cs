@@ -73,19 +73,19 @@ public static class GameUtil
 
     public static void GetDirs(string dirPath, ref List<string> dirs, bool searchSubFolder = true)
     {
-        foreach (string text in Directory.GetFiles(dirPath))
+        foreach (string file in Directory.GetFiles(dirPath))
         {
-            string text2 = text.Replace('\\', '/');
-            if (System.IO.Path.GetExtension(text2) == ".unity" && text2.IndexOf("Assets/") >= 0)
+            string filePath = file.Replace('\\', '/');
+            if (System.IO.Path.GetExtension(filePath) == ".unity" && filePath.IndexOf("Assets/") >= 0)
             {
-                dirs.Add(text2.Substring(text2.IndexOf("Assets/")));
+                dirs.Add(filePath.Substring(filePath.IndexOf("Assets/")));
             }
         }
         if (searchSubFolder && Directory.GetDirectories(dirPath).Length > 0)
         {
-            foreach (string dirPath2 in Directory.GetDirectories(dirPath))
+            foreach (string subDirPath in Directory.GetDirectories(dirPath))
             {
-                GetDirs(dirPath2, ref dirs, true);
+                GetDirs(subDirPath, ref dirs, true);
             }
         }
   
@@ -93,16 +93,16 @@ public static class GameUtil
 
     public static void CopyStream(Stream input, Stream output, int totalLength = -1)
     {
-        byte[] array = new byte[2000];
+        byte[] buffer = new byte[2000];
         int count;//此次复制的实际字节数
         int remainingLength = 2000;
         if (totalLength > 0)
         {
             remainingLength = totalLength > remainingLength ? remainingLength : totalLength;
         }
-        while ((count = input.Read(array, 0, remainingLength)) > 0)
+        while ((count = input.Read(buffer, 0, remainingLength)) > 0)
         {
-            output.Write(array, 0, count);
+            output.Write(buffer, 0, count);
             if (totalLength > 0)
             {
                 totalLength -= count;
@@ -742,9 +742,9 @@ public static class GameUtil
         /// <returns></returns>
         public static string GetTimeStrToMMSS(int time)
         {
-            int h = (int)time / 600;
+            int h = time / 600;
             time -= h * 600;
-            int m = (int)time / TOTAL_MINUTE_SECOND;
+            int m = time / TOTAL_MINUTE_SECOND;
             time -= m * TOTAL_MINUTE_SECOND;
             int s = time / 10;
             time -= s * 10;
@@ -769,9 +769,9 @@ public static class GameUtil
             }
             else
             {
-                int h = (int)time / 600;
+                int h = time / 600;
                 time -= h * 600;
-                int m = (int)time / TOTAL_MINUTE_SECOND;
+                int m = time / TOTAL_MINUTE_SECOND;
                 time -= m * TOTAL_MINUTE_SECOND;
                 int s = time / 10;
                 time -= s * 10;
