@@ -115,7 +115,7 @@ public static class CoreExtension
                 // becomes the value, so "coin10" gives coin and 10, and "10coin" gives the same. A
                 // null string makes Regex.Match throw.
                 var match = new Regex("[a-zA-Z]+").Match(rewardStr);
-                bool flag;
+                bool parsed;
                 strType = "unKnown";
                 value = -1;
                 if (match.Success)
@@ -131,7 +131,7 @@ public static class CoreExtension
                                 value = match.Value.ToInt32();
                         }
 
-                        flag = true;
+                        parsed = true;
                         strType = idStr;
 
                 }
@@ -140,10 +140,10 @@ public static class CoreExtension
                         // Input with no letters, such as "10", leaves the type as "unKnown" and
                         // returns false.
                         LogUtil.LogError("UnKnown rewards:" + rewardStr);
-                        flag = false;
+                        parsed = false;
                 }
 
-                return flag;
+                return parsed;
         }
 
         /// <summary>

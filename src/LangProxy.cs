@@ -95,9 +95,9 @@ public class LangProxy : MonoSingleton<LangProxy>
         isInited = false;
         MemoryStream ms = new MemoryStream(asset.bytes);
         MemoryStream outStream = new MemoryStream();//解压后内容存放Stream
-        ZOutputStream s2 = new ZOutputStream(outStream);//利用ZLib封装outStream
+        ZOutputStream zOut = new ZOutputStream(outStream);//利用ZLib封装outStream
         // 解压
-        GameUtil.CopyStream(ms, s2, -1);
+        GameUtil.CopyStream(ms, zOut, -1);
         // The decompressed bytes are decoded as UTF-8 and parsed as plist XML.
         byte[] data = outStream.ToArray();
         string str = System.Text.Encoding.UTF8.GetString(data);
@@ -117,7 +117,7 @@ public class LangProxy : MonoSingleton<LangProxy>
         }
         ms.Close();
         outStream.Close();
-        s2.Close();
+        zOut.Close();
         isInited = true;
     }
 
